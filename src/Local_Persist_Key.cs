@@ -1,0 +1,38 @@
+public enum Local_Persist_Key {
+	/// <summary>
+	/// Values follow order. If saved keys are built from these names or numbers, renaming or
+	/// reordering a member orphans what was already stored.
+	/// </summary>
+	FIRST_INIT,
+	LOGIN_ACC,
+	LOGIN_PASS, 
+	PREFIX_READED_REALTIME_TS,
+	PREFIX_NEW_DETAIL_NOTICE_TS,
+	PREFIX_SERVER_CHAR_NUM,
+	PREV_LOGIN_SERVER_ID,
+	PREV_LOGIN_CHAR_ID,
+	GLOBAL_SOUND_SWITCH,
+	PREFIX_NEW_SKILL_POINT_NUM,
+	BATTLE_PLAY_QUICK,
+	PREFIX_READED_ZHUANGBI_TS,
+    /// <summary>
+    /// NONE is 12, not 0. A default Local_Persist_Key is FIRST_INIT.
+    /// </summary>
+    NONE,
+    UI_SHRINK,
+    MONEY_TREE_PAY_CONFIRM,
+	TREASURE_CLIP_SAFE,
+
+	FORGE_HERO_UP,
+	FORGE_GEM_MAKE,
+	LOTTERY_PAY_CONFIRM,
+	LOTTERY_PET_PAY_CONFIRM,
+	MINE_AREA_REFRESH_PAY_CONFIRM,
+	ITEM_STORE_PAY_CONFIRM,
+	TRANSLATE_FORGET,
+	TRAINING_FINISH,
+
+	REFRESH_FAME_SHOP,
+	REFRESH_EXPEDITION_SHOP,
+	REFRESH_HEROPOINT_SHOP
+}
