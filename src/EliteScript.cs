@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LXF;
+using CYRORIA;
 
 
 /// <summary>
@@ -327,7 +327,7 @@ public class EliteScript : MonoBehaviour
 		// total is the VIP level's daily allowance and base is the level-0 allowance. With base 3,
 		// total 5 and 2 remaining, left is 3-(5-2)=0 free and vip is 2. With 1 remaining, left is
 		// -1, clamped to 0, and vip is 1.
-		int total_challenge_num = KGameData.sJSData_VipData[AxlK_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
+		int total_challenge_num = KGameData.sJSData_VipData[ValvaVio_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
 		int base_challenge_num = KGameData.sJSData_VipData[0]["elite_num"].toInt();
 		// The same arithmetic is repeated in FightOnClick and GotoVipFight, so a change here must
 		// be made in all three.
@@ -413,7 +413,7 @@ public class EliteScript : MonoBehaviour
 
         if (MissionScript.starRewardData[stage_num].elite_challenge_num > 0)
         {
-            int total_challenge_num = KGameData.sJSData_VipData[AxlK_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
+            int total_challenge_num = KGameData.sJSData_VipData[ValvaVio_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
             int base_challenge_num = KGameData.sJSData_VipData[0]["elite_num"].toInt();
             int left_challenge_num = base_challenge_num - (total_challenge_num - MissionScript.starRewardData[stage_num].elite_challenge_num);
             // No free tries are left, so the next try is a paid one.
@@ -432,7 +432,7 @@ public class EliteScript : MonoBehaviour
                 SKBattleDataManager.StartEliteBattle(connectPanel, stage_num, SKBattleUIMenuResult.MissionResultCallBack, Callback);
             }
         }
-        else if (AxlK_Caches.sKCharInfo.mVipLevel >= KGameData.sJSData_VipData.Count - 1)
+        else if (ValvaVio_Caches.sKCharInfo.mVipLevel >= KGameData.sJSData_VipData.Count - 1)
         {
             connectPanel.mSimpleMessageDialog.SimpleShow("本关精英副本今日挑战次数已经用完");
         }
@@ -466,7 +466,7 @@ public class EliteScript : MonoBehaviour
 	/// </summary>
 	private void GotoVipFight()
 	{
-		int total_challenge_num = KGameData.sJSData_VipData[AxlK_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
+		int total_challenge_num = KGameData.sJSData_VipData[ValvaVio_Caches.sKCharInfo.mVipLevel]["elite_num"].toInt();
 		int base_challenge_num = KGameData.sJSData_VipData[0]["elite_num"].toInt();
 		int left_challenge_num = base_challenge_num - (total_challenge_num - MissionScript.starRewardData[stage_num].elite_challenge_num);
 		if (left_challenge_num < 0)
@@ -474,7 +474,7 @@ public class EliteScript : MonoBehaviour
 			left_challenge_num = 0;
 		}
 		int vip_challenge_num = MissionScript.starRewardData[stage_num].elite_challenge_num - left_challenge_num;
-		if (AxlK_Caches.sCharData.mGold < GetVipCost(total_challenge_num, base_challenge_num, vip_challenge_num))
+		if (ValvaVio_Caches.sCharData.mGold < GetVipCost(total_challenge_num, base_challenge_num, vip_challenge_num))
 		{
 			connectPanel.messageDialog.ShowLackGold();
 			return;

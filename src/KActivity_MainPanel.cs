@@ -182,9 +182,9 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 				btnComp.Init(mOpenModuleID[i]);
 	
 				// A sorted UIGrid orders children by name compared as strings, so a lower name
-				// comes first. For example, priority 360 gives "640" and 60 gives "940".
+				// comes first. Four digits keep priority 0 ("1000") last: 360 gives "0640", 60 "0940".
 				int priorityIndex = 1000 - modulePriority[mOpenModuleID[i]];
-				button.name = priorityIndex + "";
+				button.name = priorityIndex.ToString("D4");
 
 				mActivityButtonComps.Add(btnComp);
 	

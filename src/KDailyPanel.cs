@@ -464,10 +464,12 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         //更新任务内容
         mQuestData = data["quest_data"];
 
-        // Rows are built only on the first open and reused afterwards. A later reply with more
-        // quests than the first shows only the first ones, and surplus rows keep their old text.
-        if (mListQustObjs.Count == 0)
+        // Rows are reused while the quest count stays the same, and rebuilt when it changes.
+        if (mListQustObjs.Count != mQuestData.Count)
         {
+            for (int i = 0; i < mListQustObjs.Count; ++i)
+                Destroy(mListQustObjs[i]);
+            mListQustObjs.Clear();
             // The template is switched on so the clones start active, then switched off so the
             // template itself never shows in the grid.
             mQuestUnitBase.SetActive(true);
@@ -493,8 +495,7 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
 
         for (int i = 0; i < mListQustObjs.Count; ++i)
         {
-			// Sort key written into the row name. Rows beyond the quest count are skipped and keep
-			// their previous key.
+			// Sort key written into the row name.
 			int value = 0;
             if (i < mQuestData.Count)
             {
@@ -589,8 +590,7 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
                 }
 
 
-                // The row's name carries its sort key for the comparator below; rows past the
-                // current quest count keep the key from an earlier open.
+                // The row's name carries its sort key for the comparator below.
                 mListQustObjs[i].gameObject.name = string.Empty + value;
 
             }

@@ -70,20 +70,20 @@ public class KEquipDescPopMenu : MonoBehaviour
         KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.INVENTORY);
     }
 
-    public void NCDCallback_Sell(LXF.JsonData jsonData)
+    public void NCDCallback_Sell(CYRORIA.JsonData jsonData)
     {
-        int oldMoneyCount = AxlK_Caches.sCharData.mMoney;
+        int oldMoneyCount = ValvaVio_Caches.sCharData.mMoney;
 
         // Flagged so the inventory data is reloaded after the sale.
         Summer_Cache.inventoryData.mReloadFlag = true;
 
         this.gameObject.SetActive(false);
 
-        AxlK_Caches.sCharData.InitByJsonData(jsonData);
+        ValvaVio_Caches.sCharData.InitByJsonData(jsonData);
 
         // Money is read before InitByJsonData replaces it, so the difference is what the sale
         // earned. For example, 500 before and 620 after shows 120.
-        int delta_money = AxlK_Caches.sCharData.mMoney - oldMoneyCount;
+        int delta_money = ValvaVio_Caches.sCharData.mMoney - oldMoneyCount;
         mBlackMarketPanel.mConnectPanel.mSimpleMessageDialog.SimpleShow(KMulLanguage.sGetText("M_BLACK_MARKET_SELLED_ITEM_HINT",
             new string[] { "" + delta_money, KGameDefine.MONEY_NAME }));
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LXF;
+using CYRORIA;
 
 public class MissionBtnListener : MonoBehaviour {
     public GameObject MissionCloseBtn;

@@ -1073,7 +1073,7 @@ public class MissionScript : MonoBehaviour
 		int requireLevel = KGameData.sJsObjData_GameStaticValues["FB_HARD_LEVEL"].toInt();
 		if (nowUserLevel < requireLevel)
 		{
-			connectPanel.mSimpleMessageDialog.SimpleShow("通关本章普通模式才可开启本章困难模式");
+			connectPanel.mSimpleMessageDialog.SimpleShow("等级达到" + requireLevel + "级才可开启困难模式");
 			return;
 		}
 
@@ -1586,8 +1586,8 @@ public class MissionScript : MonoBehaviour
         // The remaining count shown is planned minus done. For example, with 5 planned, after 2
         // replies the label shows 3.
         _nowRobNum += 1;
-        _gainExp += KGameData.sJSData_MissionData[stageNum]["missions"][missionNum]["exp"].toInt();
-        _gainMoney += KGameData.sJSData_MissionData[stageNum]["missions"][missionNum]["money"].toInt();
+        _gainExp += (stage_difficulty == Difficulty.HARD_STAGE ? KGameData.sJSData_MissionHardData : KGameData.sJSData_MissionData)[stageNum]["missions"][missionNum]["exp"].toInt();
+        _gainMoney += (stage_difficulty == Difficulty.HARD_STAGE ? KGameData.sJSData_MissionHardData : KGameData.sJSData_MissionData)[stageNum]["missions"][missionNum]["money"].toInt();
         _expMoneyLabel.text = KMulLanguage.sGetText("M_ROB_RESULT", _robNum - _nowRobNum, _gainExp, _gainMoney);
 
         _levelupFrame.addMessageList(jsonData["skill_update"]);

@@ -385,7 +385,7 @@ public class SKBattleUIMenuResult : MonoBehaviour
             return;
         }
 
-        int curLv = AxlK_Caches.sCharData.mLevel;
+        int curLv = ValvaVio_Caches.sCharData.mLevel;
 
         if (skillNum < 5)
         {            

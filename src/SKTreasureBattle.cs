@@ -38,7 +38,7 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
     {
         mCloseCallback = closeCallback;
         // Uses the cached list response when present to avoid a server request on reopen.
-        LXF.JsonData data = Sky_Caches.treasureCache.battleClipJson;
+        CYRORIA.JsonData data = Sky_Caches.treasureCache.battleClipJson;
         if (data != null)
         {
             //NOTE: 缓存
@@ -69,7 +69,7 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
         ans["clip_id"].AsInt = battle_clip_id;
         return ans.ToJsonString();
     }
-    private void NetCallback_GetBattleList(LXF.JsonData data)
+    private void NetCallback_GetBattleList(CYRORIA.JsonData data)
     {
         // Caches every response so reopening the panel skips the request.
         Sky_Caches.treasureCache.battleClipJson = data;
@@ -88,7 +88,7 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
         }
         InitActionNum();
     }
-    public void InitBattleList(LXF.JsonData data)
+    public void InitBattleList(CYRORIA.JsonData data)
     {
         battlePanel.ResetPosition();
         int len = data.Count;
@@ -102,7 +102,7 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
     public void InitActionNum()
     {
         // The daily raid cap comes from the VIP tier; remaining raids are shown as cap minus used.
-        int maxActionNum = KGameData.sJSData_VipData[AxlK_Caches.sKCharInfo.mVipLevel]["trea_rob_num"].toInt();
+        int maxActionNum = KGameData.sJSData_VipData[ValvaVio_Caches.sKCharInfo.mVipLevel]["trea_rob_num"].toInt();
         labelActionNum.text =  KGameDefine.LABEL_COLOR_AP+ (maxActionNum - Sky_Caches.treasureCache.robCount) + "/" + maxActionNum;
     }
 
@@ -110,12 +110,12 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
     {
         // Checks AP first, then the daily cap; robCount is incremented before the battle starts,
         // so a raid counts even if the battle fails.
-        if (AxlK_Caches.sCharData.mAP < KGameData.sJsObjData_GameStaticValues["TREASURE_BATTLE_COST"].toInt())
+        if (ValvaVio_Caches.sCharData.mAP < KGameData.sJsObjData_GameStaticValues["TREASURE_BATTLE_COST"].toInt())
         {
             mConnectPanel.mSimpleMessageDialog.SimpleShow(KMulLanguage.sGetText("S_ROB_AP_LIMIT") );
             return;
         }
-        if (Sky_Caches.treasureCache.robCount >= KGameData.sJSData_VipData[AxlK_Caches.sKCharInfo.mVipLevel]["trea_rob_num"].toInt())
+        if (Sky_Caches.treasureCache.robCount >= KGameData.sJSData_VipData[ValvaVio_Caches.sKCharInfo.mVipLevel]["trea_rob_num"].toInt())
         {
             mConnectPanel.mSimpleMessageDialog.SimpleShow(KMulLanguage.sGetText("S_TREASURE_ROB_WARN_2"));
             return;
@@ -124,7 +124,7 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
         SKBattleDataManager.StartTreasureClipRobBattle(mConnectPanel, clip_id, is_npc, seed, op_uid, BattleResult, BattleEndCallback);
     }
 
-    public void BattleResult(SKBattleUIMenuResult menu,LXF.JsonData json)
+    public void BattleResult(SKBattleUIMenuResult menu,CYRORIA.JsonData json)
     {
         string ans = string.Empty;
         if (json["success"].toBool())

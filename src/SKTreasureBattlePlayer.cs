@@ -19,7 +19,7 @@ public class SKTreasureBattlePlayer : MonoBehaviour
     {
         btnRob.KSetButtonLabel(KMulLanguage.sGetText("S_TREASURE_ROB_CLIP"));
     }
-    public void Init(int clip_id,LXF.JsonData data,StartBattleRobClipDelegate callBackBattle)
+    public void Init(int clip_id,CYRORIA.JsonData data,StartBattleRobClipDelegate callBackBattle)
     {
         this.clip_id = clip_id;
         _callBackBattle = callBackBattle;

@@ -46,7 +46,7 @@ public class SKWindowManager : MonoBehaviour
             case TYPE.TreasureMain:
                 // Compares against TREASURE_USE_LEVEL minus one; the message shows the unadjusted
                 // value.
-                if (AxlK_Caches.sCharData.mLevel < KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt( )-1)
+                if (ValvaVio_Caches.sCharData.mLevel < KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt( )-1)
                 {
                     mConnectPanel.mSimpleMessageDialog.SimpleShow(KMulLanguage.sGetText("S_TREASURE_OPEN_INFO", KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt()));
                     return null;
@@ -59,7 +59,7 @@ public class SKWindowManager : MonoBehaviour
                 }
                 return treaMain;
             case TYPE.TreasureClip:
-                if (AxlK_Caches.sCharData.mLevel < KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt( )-1)
+                if (ValvaVio_Caches.sCharData.mLevel < KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt( )-1)
                 {
                     mConnectPanel.mSimpleMessageDialog.SimpleShow(KMulLanguage.sGetText("S_TREASURE_OPEN_INFO", KGameData.sJsObjData_GameStaticValues["TREASURE_USE_LEVEL"].toInt()));
                     return null;

@@ -358,7 +358,7 @@ public class SkillScript : ModuleWindowBase {
 			SKHeroData pData = Sky_Caches.heroCache.GetHeroData (Index);
 			if (pData != null) {
 				pDataJson ["index"].AsInt = Index;
-				if (pData.skill == null || pData.skill.Length < 0) {
+				if (pData.skill == null || pData.skill.Length == 0) {
 					pDataJson ["skill"] = "-1";
 				} else {
 					StringBuilder strBuilder = new StringBuilder (string.Empty);
@@ -644,7 +644,7 @@ public class SkillScript : ModuleWindowBase {
 		StringBuilder strBuilder = new StringBuilder (string.Empty);
 		for (int i = 0; i < data.Length; i++) {
 			strBuilder.Append (data [i]).Append(",");
-			if (data [i] > 0) {
+			if (data [i] >= 0) {
 				strBuilder.Append (Summer_Cache.skillCache.skillTable [data [i]]);
 			} else {
 				strBuilder.Append ("-1");

@@ -1,0 +1,5 @@
+public class FriendSimpleInfo
+{
+    public int mHeroID;
+    public string mNickName;
+}

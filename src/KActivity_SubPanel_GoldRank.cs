@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Events page "top-up ranking" (ActivityType 8): opens only while the reply lists its event among open_module_id.
+/// </summary>
+public class KActivity_SubPanel_GoldRank : MonoBehaviour
+{
+	public bool Open(CYRORIA.JsonData data)
+	{
+		for (int i = 0; i < data["open_module_id"].Count; i++)
+		{
+			if (data["open_module_id"][i].toInt() == 8)
+			{
+				gameObject.SetActive(true);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Events page "growth plan" (ActivityType 6): opens only while the reply lists its event among open_module_id.
+/// </summary>
+public class KActivity_SubPanel_GrowPlan : MonoBehaviour
+{
+	public bool Open(CYRORIA.JsonData data)
+	{
+		for (int i = 0; i < data["open_module_id"].Count; i++)
+		{
+			if (data["open_module_id"][i].toInt() == 6)
+			{
+				gameObject.SetActive(true);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Events page "slot machine" (ActivityType 4): opens only while the reply lists its event among open_module_id.
+/// </summary>
+public class KActivity_SubPanel_LaoHuJi : MonoBehaviour
+{
+	public bool Open(CYRORIA.JsonData data)
+	{
+		for (int i = 0; i < data["open_module_id"].Count; i++)
+		{
+			if (data["open_module_id"][i].toInt() == 4)
+			{
+				gameObject.SetActive(true);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ModuleWindowBase : MonoBehaviour {
+	public KConnectPanel _connectPanel;
+	public AttributeManager _attributeManager;
+}
