@@ -121,8 +121,8 @@ public class KMainSceneMap : KMapBase
     }
 
     /// <summary>
-    /// The offset changes only every second frame, so a limit of 8 gives 8 steps over 16 frames,
-    /// cycling through the four pairs of the row twice.
+    /// The offset changes only every second frame, so a limit of 8 shows 8 offsets over 16 frames,
+    /// cycling through the four pairs of the row twice, and the step after puts the map back.
     /// </summary>
     private void UpdateShake()
     {
@@ -142,7 +142,7 @@ public class KMainSceneMap : KMapBase
 
                 // Resetting the type to -1 relies on _shakeCnt being -1 so the array is not
                 // indexed with it until SetShake runs again.
-                if (_shakeCnt >= this._shakeMaxCnt)
+                if (_shakeCnt > this._shakeMaxCnt)
                 {
                     this._shakeCnt = -1;
                     this._shakeType = -1;

@@ -49,7 +49,7 @@ public class SKBuff
     {
         if (this.timeFinish != -1)
         {
-            this.timeFinish = this.timeFinish * (100 - rate) / 100;
+            this.timeFinish = System.Math.Max(1, this.timeFinish * (100 - rate) / 100);
         }
     }
 
@@ -201,7 +201,7 @@ internal class SKBuffGangLeiHuTi : SKBuff
         int result = 0;
         if (damage > this.absorbDamage)
         {
-            result = damage - this.absorbDamage;
+            result = damage - System.Math.Max(this.absorbDamage, 0);
         }
 
         this.absorbDamage -= damage;

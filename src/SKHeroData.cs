@@ -25,12 +25,12 @@ public class SKHeroData {
 		return sHeroData [heroId] ["rare"].toInt ();
 	}
 
-	// Sum of (rarity + 1) * 100 over the enemies "12,15,31", scaled by ratio percent.
+	// Sum of (rarity + 1) * 100 over the enemies "12,15,31", scaled by ratio per mille.
 	public static int sGetBattlePoint(int ratio, string enemyIds) {
 		int point = 0;
 		foreach (string id in enemyIds.Split (',')) {
 			point += (sGetHeroRare (KGameData.sJSData_EnemyData [int.Parse (id)] ["hero_id"].toInt ()) + 1) * 100;
 		}
-		return point * ratio / 100;
+		return point * ratio / 1000;
 	}
 }

@@ -35,6 +35,10 @@ public class UtilsBuffTests
 		SKBuff shorter = new SKBuff(1, 1000);
 		shorter.ReduceTime(30);
 		Assert.Equal(700, shorter.timeFinish);
+		SKBuff cut = new SKBuff(1, 1000);
+		cut.ReduceTime(100);
+		cut.UpdateFrame(1);
+		Assert.True(cut.IsFinish());
 
 		SKBuff endless = new SKBuff(1, -1);
 		endless.ReduceTime(30);
@@ -54,6 +58,7 @@ public class UtilsBuffTests
 		Assert.False(shield.IsFinish());
 		Assert.Equal(50, shield.GetReducedDamage(150));
 		Assert.True(shield.IsFinish());
+		Assert.Equal(100, shield.GetReducedDamage(100));
 		shield.AddAbsorbDamage(50);
 		Assert.True(shield.IsFinish());
 	}
