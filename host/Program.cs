@@ -11,6 +11,7 @@ static class Program
 	{
 		Engine.LoadScene("GAME_MAIN");
 		Step(5);
+		Load(XS_Scene.GAME_MAIN); // the player's data, as the way in from the login brings it
 		Console.WriteLine("commands: show [path] | click <path> | drag <x1> <y1> <x2> <y2> | call <path> <Component>.<Method> [args] | load <scene> | frames <n> | quit");
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -46,7 +47,9 @@ static class Program
 				else foreach (GameObject g in Engine.Roots.ToArray()) Show(g.transform, 0);
 				break;
 			case "click":
-				Console.WriteLine(UICamera.Click(Find(a[1])) ? "clicked" : "refused");
+				// a button of an OnGUI pass is pressed by its text
+				if (Engine.Find(a[1]) == null && GUILayout.Drawn.Contains(a[1])) { GUILayout.PressNext(a[1]); Console.WriteLine("pressed"); }
+				else Console.WriteLine(UICamera.Click(Find(a[1])) ? "clicked" : "refused");
 				break;
 			case "drag":
 				Drag(float.Parse(a[1]), float.Parse(a[2]), float.Parse(a[3]), float.Parse(a[4]));
@@ -55,7 +58,9 @@ static class Program
 				Call(a);
 				break;
 			case "load":
-				Load((XS_Scene)Enum.Parse(typeof(XS_Scene), a[1]));
+				XS_Scene scene;
+				if (Enum.TryParse(a[1], out scene)) Load(scene);
+				else Application.LoadLevel(a[1]);
 				break;
 			case "frames":
 				Step(int.Parse(a[1]));
@@ -126,6 +131,7 @@ static class Program
 		if (scene == XS_Scene.GAME_MAIN) loader = new KNetLoader_ToMainScene();
 		KLoadManager.GoSceneWithLoading(scene, null, loader);
 		for (int i = 0; i < 300 && Engine.Find("LoadManager") != null; i++) Step(1);
+		Step(2);
 		Console.WriteLine("scene " + Engine.CurrentScene);
 	}
 }

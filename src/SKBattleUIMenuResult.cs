@@ -180,9 +180,8 @@ public class SKBattleUIMenuResult : MonoBehaviour
             int maxExp = KGameData.sCharLevelUpExp[curLv];
             float startValue = (float)oldExp / (float)maxExp;
             float endValue = 0f;
-            // Each pass spends exactly what is left of the current level. Indexing the table for
-            // the next level assumes the gained exp never runs past its last entry.
-            while (oldExp + addExp >= maxExp)
+            // Each pass spends exactly what is left of the current level; it stops at the table's last level.
+            while (oldExp + addExp >= maxExp && curLv + 1 < KGameData.sCharLevelUpExp.Length)
             {
                 addExp -= (maxExp - oldExp);
                 oldExp = 0;
