@@ -93,11 +93,13 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
         battlePanel.ResetPosition();
         int len = data.Count;
         // Assumes the server list is no longer than battlePlayer, or indexing throws. Slots beyond
-        // the list keep their earlier data.
+        // the list are hidden.
         for (int i = 0; i < len; ++i)
         {
+            battlePlayer[i].gameObject.SetActive(true);
             battlePlayer[i].Init(battle_clip_id, data[i],StartBattle);
         }
+        for (int i = len; i < battlePlayer.Length; ++i) battlePlayer[i].gameObject.SetActive(false);
     }
     public void InitActionNum()
     {

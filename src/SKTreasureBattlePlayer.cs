@@ -23,8 +23,7 @@ public class SKTreasureBattlePlayer : MonoBehaviour
     {
         this.clip_id = clip_id;
         _callBackBattle = callBackBattle;
-        // is_npc and char_uid are only ever set, never reset, so reusing a component on a
-        // different row can carry over old values.
+        is_npc = false; seed = 0; char_uid = 0; safe_time = 0;
         if (data.Contains("is_npc") && data["is_npc"].toBool())
         {
             is_npc = true;
