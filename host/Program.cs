@@ -44,7 +44,11 @@ static class Program
 		{
 			case "show":
 				if (a.Length > 1) Show(Find(a[1]).transform, 0);
-				else foreach (GameObject g in Engine.Roots.ToArray()) Show(g.transform, 0);
+				else
+				{
+					foreach (GameObject g in Engine.Roots.ToArray()) Show(g.transform, 0);
+					foreach (string s in GUILayout.Drawn) Console.WriteLine("GUI \"" + s + "\"");
+				}
 				break;
 			case "click":
 				// a button of an OnGUI pass is pressed by its text
@@ -74,6 +78,9 @@ static class Program
 	static void Show(Transform t, int depth)
 	{
 		string s = new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)");
+		Vector3 p = t.localPosition, r = t.localEulerAngles;
+		if (p != Vector3.zero) s += " at " + p.x + "," + p.y;
+		if (r != Vector3.zero) s += " turned " + r.x + "," + r.y + "," + r.z;
 		UILabel label = t.GetComponent<UILabel>();
 		if (label != null) s += " \"" + label.text + "\"";
 		UISprite sprite = t.GetComponent<UISprite>();

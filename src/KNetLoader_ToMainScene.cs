@@ -30,10 +30,14 @@ public class KNetLoader_ToMainScene : KLoadingNetLoader
 		return mFinish;
 	}
 
-	/// <summary>Reply: the character fields, activity_hint [11], signin/gold_consume/gold_charge/recover_ap flags, achievement_num, daily_hint, recover_flags [2].</summary>
+	/// <summary>Reply: the character fields, encoded_uid, nickname, vip_level, char_uid, activity_hint [11], signin/gold_consume/gold_charge/recover_ap flags, achievement_num, daily_hint, recover_flags [2].</summary>
 	private void OnSuccess(JsonData data)
 	{
 		ValvaVio_Caches.sCharData.InitByJsonData(data);
+		ValvaVio_Caches.sEncodedCharUID = data["encoded_uid"].toString();
+		ValvaVio_Caches.sKCharInfo.mNickName = data["nickname"].toString();
+		ValvaVio_Caches.sKCharInfo.mVipLevel = data["vip_level"].toInt();
+		ValvaVio_Caches.sLoginCharInfo.char_uid = data["char_uid"].toLong();
 		MeldaniaK_Caches.sActivityHintJsonData = data["activity_hint"];
 		MeldaniaK_Caches.sACT_SigninAllowTake = data["signin"].toBool();
 		MeldaniaK_Caches.sACT_GoldConsumeAllowTake = data["gold_consume"].toBool();

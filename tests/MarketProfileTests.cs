@@ -7,7 +7,7 @@ public class MarketProfileTests
 	{
 		TestGame.Boot();
 		TestGame.Load("GAME_MAIN");
-		ValvaVio_Caches.sCharData.mMoney = 1500;
+		ValvaVio_Caches.sCharData.mMoney = 5000;
 		KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.BLACK_MARKET);
 		KEquipDescPopMenu menu = TestGame.Find("MainScene/BlackMarketPanel/EquipDescPopMenu").GetComponent<KEquipDescPopMenu>();
 		menu.Open(3, "base", "detail", 2);
@@ -17,7 +17,7 @@ public class MarketProfileTests
 		GameObject dialog = TestGame.Find("KCoreManager/ConnectPanel/SimpleMessageDialog");
 		TestGame.RunUntil(() => dialog.activeSelf);
 		Assert.Equal(KMulLanguage.sGetText("M_BLACK_MARKET_SELLED_ITEM_HINT", "120", KGameDefine.MONEY_NAME), dialog.transform.FindChild("Label").GetComponent<UILabel>().text);
-		Assert.Equal("1620", TestGame.Find("MainScene/BlackMarketPanel/Label_Money").GetComponent<UILabel>().text);
+		Assert.Equal("5120", TestGame.Find("MainScene/BlackMarketPanel/Label_Money").GetComponent<UILabel>().text);
 		Assert.False(menu.gameObject.activeSelf);
 	}
 

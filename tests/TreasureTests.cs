@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class TreasureTests
 {
-	const string WM = "MainScene/SKWindowManager", List = WM + "/SKTreasureClip/Battle/List";
+	const string WM = "MainScene/SKWindowManager", List = WM + "/SKTreasureClip(Clone)/Battle/List";
 
 	static SKWindowManager Town(int level)
 	{
@@ -21,7 +21,7 @@ public class TreasureTests
 	static SKTreasureBattle RaidList(SKWindowManager wm)
 	{
 		wm.OpenWindow(SKWindowManager.TYPE.TreasureClip, null);
-		TestGame.Click(WM + "/SKTreasureClip/Clips/1");
+		TestGame.Click(WM + "/SKTreasureClip(Clone)/Clips/1");
 		TestGame.RunUntil(() => wm.treaClip.battle.gameObject.activeSelf);
 		return wm.treaClip.battle;
 	}
@@ -36,11 +36,11 @@ public class TreasureTests
 		ValvaVio_Caches.sCharData.mLevel = 13;
 		bool closed = false;
 		wm.OpenWindow(SKWindowManager.TYPE.TreasureMain, () => closed = true);
-		TestGame.Click(WM + "/SKTreasureMain/btnClip");
+		TestGame.Click(WM + "/SKTreasureMain(Clone)/btnClip");
 		Assert.True(wm.treaClip.gameObject.activeSelf);
 		Assert.False(wm.treaMain.gameObject.activeSelf);
-		TestGame.Click(WM + "/SKTreasureClip/btnTrea");
-		TestGame.Click(WM + "/SKTreasureMain/btnClose");
+		TestGame.Click(WM + "/SKTreasureClip(Clone)/btnTrea");
+		TestGame.Click(WM + "/SKTreasureMain(Clone)/btnClose");
 		Assert.True(closed);
 		Assert.False(wm.treaClip.gameObject.activeSelf || wm.treaMain.gameObject.activeSelf);
 	}
@@ -57,7 +57,7 @@ public class TreasureTests
 		Assert.Equal("50%", battle.battlePlayer[1].labelRate.text);
 		Assert.False(battle.battlePlayer[3].gameObject.activeSelf);
 		TestGame.SetReply("GET_TREASURE_CLIP_BATTLE_LIST", "{\"list\":[{\"char_uid\":7,\"safe_time\":2000000000,\"char_level\":1,\"char_name\":\"甲\",\"battle_strength\":9,\"hero_arr\":[]}]}");
-		TestGame.Click(WM + "/SKTreasureClip/Battle/btnRefresh");
+		TestGame.Click(WM + "/SKTreasureClip(Clone)/Battle/btnRefresh");
 		TestGame.RunUntil(() => npc.labelName.text == "甲");
 		Assert.Equal("50%", npc.labelRate.text); // now a player (the NPC flag stayed)
 		Assert.False(battle.battlePlayer[1].gameObject.activeSelf); // (the old opponent stayed)
@@ -85,8 +85,8 @@ public class TreasureTests
 		Assert.Equal("再抢一次", menu.labelNext.text);
 		Assert.Equal(9000000001L, SKBattleDataManager.netSendJson["seed"].AsLong);
 		TestGame.Click("BattleScene/SKBattleUIMenuResult/menu/btnOK");
-		TestGame.RunUntil(() => Engine.CurrentScene == "GAME_MAIN" && Engine.Find(WM + "/SKTreasureClip") != null);
-		Assert.True(TestGame.Find(WM + "/SKTreasureClip").activeSelf);
+		TestGame.RunUntil(() => Engine.CurrentScene == "GAME_MAIN" && Engine.Find(WM + "/SKTreasureClip(Clone)") != null);
+		Assert.True(TestGame.Find(WM + "/SKTreasureClip(Clone)").activeSelf);
 	}
 
 	[Fact]
@@ -97,7 +97,7 @@ public class TreasureTests
 		SKFiveElement five = wm.treaMain.fiveElement;
 		TestGame.RunUntil(() => five.spriteStoneArr[0].gameObject.activeSelf); // equipped 6, 3, 4
 		Assert.Equal(new[] { true, false, true, false, true }, Array.ConvertAll(five.spriteStoneArr, s => s.gameObject.activeSelf));
-		TestGame.Click(WM + "/SKTreasureMain/FiveElement/1");
+		TestGame.Click(WM + "/SKTreasureMain(Clone)/FiveElement/1");
 		Assert.Equal("木", wm.treaMain.labelElement.text);
 	}
 

@@ -34,7 +34,7 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			pendingLoad = null;
-			foreach (GameObject g in roots.ToArray()) if (!g.persistent) g.DestroyNow();
+			foreach (GameObject g in roots.ToArray()) g.DestroyNow();
 			CurrentScene = name;
 			List<GameObject> made = Layout.Load(name, null);
 			foreach (GameObject g in made) { roots.Add(g); g.inRoots = true; }
@@ -204,6 +204,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 			copy.transform.parent = null;
+			copy.name = original.name + "(Clone)";
 			return copy;
 		}
 

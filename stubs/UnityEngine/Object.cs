@@ -24,18 +24,12 @@ namespace UnityEngine
 			if (obj is GameObject) ((GameObject)obj).DestroyNow();
 			else if (obj is Component && !(obj is Transform)) ((Component)obj).gameObject.comps.Remove((Component)obj);
 		}
-
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
-			if (go != null) go.transform.root.gameObject.persistent = true;
-		}
 	}
 
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> comps = new List<Component>();
-		internal bool inRoots, persistent, destroyed;
+		internal bool inRoots, destroyed;
 		bool mActive = true;
 		readonly Transform mTrans;
 
