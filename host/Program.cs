@@ -1,6 +1,8 @@
 // The example that does the Unity player's part: loads the main scene, runs frames, and reads commands from stdin.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -31,11 +33,21 @@ static class Program
 		for (int i = 0; i < n; i++) { Engine.Frame(); Thread.Sleep(10); }
 	}
 
+	// Segment by segment from the roots, inactive objects too; "Row#2" is the second child named Row.
 	static GameObject Find(string path)
 	{
-		GameObject go = Engine.Find(path);
-		if (go == null) throw new Exception("no object " + path);
-		return go;
+		Transform t = null;
+		foreach (string part in path.Split('/'))
+		{
+			string[] p = part.Split('#');
+			int n = p.Length > 1 ? int.Parse(p[1]) : 1;
+			Transform found = null;
+			IEnumerable<Transform> kids = t == null ? Engine.Roots.Select(g => g.transform) : Enumerable.Range(0, t.childCount).Select(t.GetChild);
+			foreach (Transform k in kids.ToArray()) if (k.name == p[0] && --n == 0) { found = k; break; }
+			if (found == null) throw new Exception("no object " + path);
+			t = found;
+		}
+		return t.gameObject;
 	}
 
 	static void Run(string[] a)

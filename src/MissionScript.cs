@@ -788,7 +788,7 @@ public class MissionScript : MonoBehaviour
 				else
 				{
 					//获取Boss的名字
-					string enemy_id_string = KGameData.sJSData_MissionData[stageNum]["missions"][i]["enemy_id"].toString();
+					string enemy_id_string = KGameData.sJSData_MissionHardData[stageNum]["missions"][i]["enemy_id"].toString();
 					string[] enemy_id_tmp = enemy_id_string.Split(',');
 					int enemy_tmp_id = int.Parse(enemy_id_tmp[enemy_id_tmp.Length - 1]);
 					int hero_id = KGameData.sJSData_EnemyData[enemy_tmp_id]["hero_id"].toInt();

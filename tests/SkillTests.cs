@@ -62,9 +62,11 @@ public class SkillTests
 		Drag(W + "/SkillLayout/SkillGrid/SkillBox1", 60, 580, 340, 120);
 		Assert.Equal("atk_1", Sprite(Bar + "SlotsData/SkillBox2"));
 		Assert.Equal("5,2;0,3;-1,-1;-1,-1;-1,-1;-1,-1;-1,-1", Sky_Caches.heroCache.GetHeroData(0).skill);
+		// an error answer shows that closing sent the save, and the window still closes
+		TestGame.SetReply("GAME_SKILL_CHANGE_SLOT", "{\"err\":1,\"msg\":\"saved?\"}");
 		TestGame.Click(W + "/BG/CloseButton");
 		TestGame.RunUntil(() => !TestGame.Find(W).activeSelf);
-		Assert.False(TestGame.Find(Msg).activeSelf);
+		Assert.Equal("saved?", Text(Msg + "/Label"));
 	}
 
 	[Fact]

@@ -66,6 +66,7 @@ public class StageTests
 		ValvaVio_Caches.sCharData.mLevel = 12;
 		TestGame.Click("StageScene/MissionScript/MissionWindow/StarReward/MyStar/DiffButton");
 		Assert.Equal("困难模式", Text("StageScene/MissionScript/MissionWindow/StarReward/MyStar/Difficulty"));
+		Assert.Equal(KMulLanguage.sGetEnemyName(7), Text(Cells + "MissionSprite1/HeroName/Label"));
 		Assert.False(TestGame.Find(Cells + "MissionSprite1/RewardButton").activeSelf);
 	}
 
