@@ -32,6 +32,16 @@ public class KMainSceneManager : MonoBehaviour
 
 	public KConnectPanel mConnectPanel;
 	public KBlackMarketPanel mBlackMarketPanel;
+	public KDailyPanel mDailyPanel;
+	public KAchievementPanel mAchievementPanel;
+	public KActivity_MainPanel mActivityMainPanel;
+	public KCharBaseInfoPanel mCharBaseInfoPanel;
+	public UIButton mButton_Daily;
+	public UIButton mButton_Achievement;
+	public UIButton mButton_Activity;
+	public UIButton mButton_CharInfo;
+	public UIButton mButton_BlackMarket;
+	public UIButton mButton_ToBattle;
 	public KHintNumberLabel mHint_Daily;
 	public KHintNumberLabel mHint_Achievement;
 	public KHintNumberLabel mHint_Activity;
@@ -54,6 +64,12 @@ public class KMainSceneManager : MonoBehaviour
 	void Awake()
 	{
 		KCoreManager.inst.mMainSceneManager = this;
+		UIEventListener.Get(mButton_Daily.gameObject).onClick = BtnCallback_Daily;
+		UIEventListener.Get(mButton_Achievement.gameObject).onClick = BtnCallback_Achievement;
+		UIEventListener.Get(mButton_Activity.gameObject).onClick = BtnCallback_Activity;
+		UIEventListener.Get(mButton_CharInfo.gameObject).onClick = BtnCallback_CharInfo;
+		UIEventListener.Get(mButton_BlackMarket.gameObject).onClick = BtnCallback_BlackMarket;
+		UIEventListener.Get(mButton_ToBattle.gameObject).onClick = BtnCallback_ToBattle;
 	}
 
 	void Start()
@@ -125,6 +141,32 @@ public class KMainSceneManager : MonoBehaviour
 		{
 			mConnectPanel.mNewbieTeachManager.TryToOpenNewbieTeach(step, null, null);
 		}
+	}
+
+	void BtnCallback_Daily(GameObject go)
+	{
+		mDailyPanel.OpenPanel(null);
+	}
+
+	void BtnCallback_Achievement(GameObject go)
+	{
+		mAchievementPanel.OpenPanel(null);
+	}
+
+	/// <summary>Opens the events on the page of highest priority.</summary>
+	void BtnCallback_Activity(GameObject go)
+	{
+		mActivityMainPanel.OpenPanel(null, -1);
+	}
+
+	void BtnCallback_CharInfo(GameObject go)
+	{
+		mCharBaseInfoPanel.OpenPanel();
+	}
+
+	void BtnCallback_BlackMarket(GameObject go)
+	{
+		OpenSubPanel(SubPanel.BLACK_MARKET);
 	}
 
 	public void BtnCallback_ToBattle(GameObject go)

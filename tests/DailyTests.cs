@@ -3,14 +3,14 @@ using UnityEngine;
 
 public class DailyTests
 {
-	// The panel in the main scene, opened with the reply file (70 of 150 points, small chest taken) at level 11.
+	// The panel opened by the town's button, with the reply file (70 of 150 points, small chest taken) at level 11.
 	static KDailyPanel Open(int level)
 	{
 		TestGame.Boot();
 		TestGame.Load("GAME_MAIN");
 		ValvaVio_Caches.sCharData.mLevel = level;
 		KDailyPanel panel = TestGame.Find("MainScene/DailyPanel").GetComponent<KDailyPanel>();
-		panel.OpenPanel(null);
+		TestGame.Click("MainScene/Button_Daily");
 		TestGame.RunUntil(() => panel.gameObject.activeSelf);
 		return panel;
 	}
