@@ -66,10 +66,10 @@ public class BattleTests
 		TestGame.RunUntil(() => menu.connectPanel.mLevelupFrame.gameObject.activeSelf);
 		Assert.True(menu.uiCamera.useMouse);
 		Assert.Equal("等级提升到 2", menu.connectPanel.mLevelupFrame.mLabel.text);
-		// at the table's last level the bar stops there (it read past the table)
-		menu.PlayExpActionBar(JsonData.Parse("{\"add_exp\":2000,\"old_exp\":37000,\"old_level\":59}"));
+		// at the table's last level the bar stops there
+		menu.PlayExpActionBar(JsonData.Parse("{\"add_exp\":2000,\"old_exp\":100000,\"old_level\":98}"));
 		TestGame.Frames(40);
-		Assert.Equal(39000f / 37860, menu.expActionBar.value, 4);
+		Assert.Equal(102000f / 101040, menu.expActionBar.value, 4);
 	}
 
 	[Fact]

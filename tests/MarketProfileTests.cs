@@ -26,10 +26,10 @@ public class MarketProfileTests
 	{
 		TestGame.Load("GAME_MAIN");
 		KCharBaseInfoPanel card = TestGame.Find("MainScene/CharBaseInfoPanel").GetComponent<KCharBaseInfoPanel>();
-		ValvaVio_Caches.sCharData.mLevel = 5;
+		ValvaVio_Caches.sCharData.mLevel = 70;
 		ValvaVio_Caches.sCharData.mExp = 30;
 		card.OpenPanel();
-		Assert.EndsWith(":" + KGameDefine.LABEL_COLOR_EXP + "30/" + KGameData.sGetLevelUpExp(5), card.infoLabel.text);
+		Assert.EndsWith(":" + KGameDefine.LABEL_COLOR_EXP + "30/" + KGameData.sGetLevelUpExp(70), card.infoLabel.text);
 		ValvaVio_Caches.sCharData.mLevel = 99;
 		card.OpenPanel();
 		Assert.EndsWith(KMulLanguage.sGetText("S_NOTICE_MAX_LEVEL") + "!", card.infoLabel.text);
