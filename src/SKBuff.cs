@@ -42,14 +42,14 @@ public class SKBuff
     }
 
     /// <summary>
-    /// Shortens the total duration by a percentage. Example: 1000 with rate 30 gives 700. Endless
-    /// buffs are left as they are.
+    /// Shortens a positive duration by a percentage, to no less than 1. Example: 1000 with rate 30
+    /// gives 700. A duration of 0 or below is endless and is left as it is.
     /// </summary>
     public void ReduceTime(int rate)
     {
-        if (this.timeFinish != -1)
+        if (this.timeFinish > 0)
         {
-            this.timeFinish = System.Math.Max(1, this.timeFinish * (100 - rate) / 100);
+            this.timeFinish = Math.Max(1, this.timeFinish * (100 - rate) / 100);
         }
     }
 
@@ -201,7 +201,7 @@ internal class SKBuffGangLeiHuTi : SKBuff
         int result = 0;
         if (damage > this.absorbDamage)
         {
-            result = damage - System.Math.Max(this.absorbDamage, 0);
+            result = damage - Math.Max(this.absorbDamage, 0);
         }
 
         this.absorbDamage -= damage;

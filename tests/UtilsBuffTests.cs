@@ -48,6 +48,15 @@ public class UtilsBuffTests
 	}
 
 	[Fact]
+	public void EndlessBuffStaysEndlessAfterReduceTime()
+	{
+		SKBuff endless = new SKBuff(1, 0);
+		endless.ReduceTime(30);
+		endless.UpdateFrame(1000000);
+		Assert.False(endless.IsFinish());
+	}
+
+	[Fact]
 	public void ShieldAbsorbsRefillsToItsStartAndPassesTheExcess()
 	{
 		SKBuffGangLeiHuTi shield = new SKBuffGangLeiHuTi(6, 10, 100);
