@@ -13,7 +13,7 @@ public class KAwardGrid : MonoBehaviour
 			go.transform.parent = transform;
 			go.transform.localScale = Vector3.one;
 			go.GetComponent<KIconTextureSprite>().Init((KGameDefine.InventoryType)award[0], award[1]);
-			go.GetComponentInChildren<UILabel>().text = "x" + award[2];
+			go.GetComponentInChildren<UILabel>().text = "×" + award[2];
 		}
 		GetComponent<UIGrid>().Reposition();
 	}

@@ -25,7 +25,7 @@ public class KMessageDialog : MonoBehaviour {
 
 	public void ShowLackGold()
 	{
-		ShowLackGold("金币不足，请充值或提升VIP等级");
+		ShowLackGold("元宝不足，请充值或提升VIP等级");
 	}
 
 	public void ShowLackGold(string msg)
