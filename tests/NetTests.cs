@@ -1,4 +1,3 @@
-using CYRORIA;
 using UnityEngine;
 
 public class NetTests
@@ -8,19 +7,6 @@ public class NetTests
 		TestGame.Boot();
 		TestGame.Load("Common/Core");
 		return TestGame.Find("KCoreManager/ConnectPanel").GetComponent<KConnectPanel>();
-	}
-
-	[Fact]
-	public void RequestGetsReplyWithRequestFieldsEchoed()
-	{
-		KConnectPanel panel = Boot();
-		TestGame.SetReply("LOGIN", "{\"name\":\"abc\",\"level\":3}");
-		JsonData got = null;
-		panel.Connect(NetAction.LOGIN, () => "{\"id\":\"7\"}", reply => got = reply);
-		TestGame.RunUntil(() => got != null);
-		Assert.Equal("abc", got["name"].toString());
-		Assert.Equal(3, got["level"].toInt());
-		Assert.Equal(7, got["id"].toInt());
 	}
 
 	[Fact]

@@ -59,8 +59,8 @@ public class TreasureTests
 		TestGame.SetReply("GET_TREASURE_CLIP_BATTLE_LIST", "{\"list\":[{\"char_uid\":7,\"safe_time\":2000000000,\"char_level\":1,\"char_name\":\"甲\",\"battle_strength\":9,\"hero_arr\":[]}]}");
 		TestGame.Click(WM + "/SKTreasureClip(Clone)/Battle/btnRefresh");
 		TestGame.RunUntil(() => npc.labelName.text == "甲");
-		Assert.Equal("50%", npc.labelRate.text); // now a player (the NPC flag stayed)
-		Assert.False(battle.battlePlayer[1].gameObject.activeSelf); // (the old opponent stayed)
+		Assert.Equal("50%", npc.labelRate.text); // now a player
+		Assert.False(battle.battlePlayer[1].gameObject.activeSelf);
 		TestGame.Click(List + "/Row0/btnRob");
 		Assert.Equal("对方处于保护时间，无法抢夺", battle.mConnectPanel.messageDialog.mLabel.text);
 	}
