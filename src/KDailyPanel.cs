@@ -468,7 +468,9 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         if (mListQustObjs.Count != mQuestData.Count)
         {
             for (int i = 0; i < mListQustObjs.Count; ++i)
+            {
                 Destroy(mListQustObjs[i]);
+            }
             mListQustObjs.Clear();
             // The template is switched on so the clones start active, then switched off so the
             // template itself never shows in the grid.

@@ -99,7 +99,10 @@ public class SKTreasureBattle : MonoBehaviour ,KSubPanelBase
             battlePlayer[i].gameObject.SetActive(true);
             battlePlayer[i].Init(battle_clip_id, data[i],StartBattle);
         }
-        for (int i = len; i < battlePlayer.Length; ++i) battlePlayer[i].gameObject.SetActive(false);
+        for (int i = len; i < battlePlayer.Length; ++i)
+        {
+            battlePlayer[i].gameObject.SetActive(false);
+        }
     }
     public void InitActionNum()
     {

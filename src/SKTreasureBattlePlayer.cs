@@ -23,7 +23,10 @@ public class SKTreasureBattlePlayer : MonoBehaviour
     {
         this.clip_id = clip_id;
         _callBackBattle = callBackBattle;
-        is_npc = false; seed = 0; char_uid = 0; safe_time = 0;
+        is_npc = false;
+        seed = 0;
+        char_uid = 0;
+        safe_time = 0;
         if (data.Contains("is_npc") && data["is_npc"].toBool())
         {
             is_npc = true;

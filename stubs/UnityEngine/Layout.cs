@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene and prefab files: reads the plain-text layouts under Resources/ (format in the team conventions).
+// Stand-in for Unity's scene and prefab files: reads the plain-text layouts under Resources/ (format in the README).
 using System;
 using System.Collections;
 using System.Collections.Generic;
