@@ -96,7 +96,7 @@ static class Program
 		UILabel label = t.GetComponent<UILabel>();
 		if (label != null) s += " \"" + label.text + "\"";
 		UISprite sprite = t.GetComponent<UISprite>();
-		if (sprite != null) s += " [" + sprite.spriteName + "]";
+		if (sprite != null) s += " [" + sprite.spriteName + "]" + (sprite.color.ToString() == Color.white.ToString() ? "" : " " + sprite.color);
 		Console.WriteLine(s);
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
 	}

@@ -10,6 +10,7 @@ using SimpleJSON;
 public class SKBattleDataManager : MonoBehaviour
 {
     public static NetActionBattle battle_type;
+    public SKBattleUIHeroList heroList;
     public static JSONNode netSendJson;
     private static ResultCallBackDelegate sResultCallBack;
     private static CommCallbackSysObj sEndCallBack;
@@ -105,6 +106,7 @@ public class SKBattleDataManager : MonoBehaviour
         {
             return;
         }
+        InitHeroList();
         menu.Reset();
         bool win = sResultData["is_win"].toBool();
         if (!win)
@@ -114,6 +116,36 @@ public class SKBattleDataManager : MonoBehaviour
         // reward_chest: a chest to open (GAME_CHEST_OPEN with the battle request) on a first win.
         menu.SetRewardChest(NetAction.GAME_CHEST_OPEN, win && !sReplay && sResultData.Contains("reward_chest") ? netSendJson.ToJsonString() : null);
         menu.ShowBattleResult(sResultData);
+    }
+
+    /// <summary>
+    /// One portrait a hero of the hero cache's team, in a row from the layout's one (which shows the first);
+    /// the reply's dead_heroes (hero ids) are greyed.
+    /// </summary>
+    void InitHeroList()
+    {
+        Vector3 pos = heroList.transform.localPosition;
+        JsonData dead = sResultData["dead_heroes"];
+        for (int i = 0; i < Sky_Caches.heroCache.GetHeroNum(); i++)
+        {
+            SKBattleUIHeroList hero = i == 0 ? heroList : heroList.CreateClone();
+            int heroId = Sky_Caches.heroCache.GetHeroData(i).hero_id;
+            hero.InitHeroIcon(heroId);
+            hero.SetPos(pos.x + i * 100, pos.y);
+            bool alive = true;
+            for (int j = 0; j < dead.Count; j++)
+            {
+                alive &= dead[j].toInt() != heroId;
+            }
+            if (alive)
+            {
+                hero.SetAlive();
+            }
+            else
+            {
+                hero.SetDead();
+            }
+        }
     }
 
     void BtnOKEvent(GameObject gObj)

@@ -20,7 +20,11 @@ public class BattleTests
 	[Fact]
 	public void WonMissionShowsTextRewardsChestAndNextBattle()
 	{
-		SKBattleUIMenuResult menu = Fight("{\"is_win\":true,\"add_exp\":50,\"money\":120,\"ap\":30,\"cost_ap\":6,\"get_star\":3,\"reward\":[{\"type\":3,\"id\":1,\"num\":2},{\"type\":1,\"id\":5}],\"next_mission\":{\"stage\":0,\"m_id\":1},\"reward_chest\":1}");
+		Sky_Caches.heroCache.InitBattleDataArr(JsonData.Parse("[{\"hero_id\":4},{\"hero_id\":5},{\"hero_id\":6}]"));
+		SKBattleUIMenuResult menu = Fight("{\"is_win\":true,\"add_exp\":50,\"money\":120,\"ap\":30,\"cost_ap\":6,\"get_star\":3,\"reward\":[{\"type\":3,\"id\":1,\"num\":2},{\"type\":1,\"id\":5}],\"next_mission\":{\"stage\":0,\"m_id\":1},\"reward_chest\":1,\"dead_heroes\":[5]}");
+		SKBattleUIHeroList[] heroes = TestGame.Find("BattleScene").GetComponentsInChildren<SKBattleUIHeroList>();
+		Assert.Equal(new[] { "hero_4", "hero_5", "hero_6" }, System.Array.ConvertAll(heroes, h => h.iconHead.mSprite.spriteName));
+		Assert.Equal(new[] { 1f, 0.5f, 1f }, System.Array.ConvertAll(heroes, h => h.iconHead.mSprite.color.r));
 		Assert.True(menu.resultWin.activeSelf);
 		Assert.Equal("经验: [00ffff]+50[-]\n铜钱: [ffcc00]+120[-]\n体力: [00ff00]30 -> 24[-]\n初次通过获得[ff0000]3[-]个星星", menu.labelResult.text);
 		Assert.Equal(2, menu.rewardGrid.transform.childCount);
