@@ -3,7 +3,7 @@ using LitJson;
 
 namespace CYRORIA
 {
-    /// <summary>The game's JSON node: a read-only view over a LitJson value. A missing key reads as 0/false/"".</summary>
+    /// <summary>The game's JSON node: a view over a LitJson value; an array's items can be replaced. A missing key reads as 0/false/"".</summary>
     public class JsonData
     {
         private LitJson.JsonData mData;
@@ -26,6 +26,12 @@ namespace CYRORIA
         public JsonData this[int index]
         {
             get { return new JsonData(mData[index]); }
+            set { mData[index] = value.mData; }
+        }
+
+        public static implicit operator JsonData(int data)
+        {
+            return new JsonData(new LitJson.JsonData(data));
         }
 
         public int Count
