@@ -3,22 +3,28 @@ using UnityEngine;
 public class MarketProfileTests
 {
 	[Fact]
-	public void SellingTheNewEquipShowsTheMoneyGained()
+	public void BuyingAGoodShowsItAndSellingSendsItsSlot()
 	{
 		TestGame.Boot();
 		TestGame.Load("GAME_MAIN");
-		ValvaVio_Caches.sCharData.mMoney = 5000;
 		KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.BLACK_MARKET);
+		TestGame.RunUntil(() => Engine.Find("MainScene/BlackMarketPanel/Grid/5") != null);
+		Assert.Equal("青龙偃月刀", TestGame.Find("MainScene/BlackMarketPanel/Grid/3/Name").GetComponent<UILabel>().text);
+		Assert.Equal(KMulLanguage.sGetText("S_BLACK_MARKET_SOLD"), TestGame.Find("MainScene/BlackMarketPanel/Grid/2/Price").GetComponent<UILabel>().text);
+
+		TestGame.Click("MainScene/BlackMarketPanel/Grid/0");
 		KEquipDescPopMenu menu = TestGame.Find("MainScene/BlackMarketPanel/EquipDescPopMenu").GetComponent<KEquipDescPopMenu>();
-		menu.Open(3, "base", "detail", 2);
-		Assert.Contains(KMulLanguage.sGetText("M_BLACK_MARKET_SELL_PRICE_HINT", "" + KGameData.sJSData_EquipInfo[3]["sell_price"].toInt()), menu.mLabel_Detail.text);
+		TestGame.RunUntil(() => menu.gameObject.activeSelf);
+		Assert.Equal("布靴", menu.mLabel_BaseInfo.text);
+		Assert.Equal("equip_3", menu.mIcon.mSprite.spriteName);
+		Assert.Equal("4500", TestGame.Find("MainScene/BlackMarketPanel/Label_Money").GetComponent<UILabel>().text);
+		Assert.Equal(KMulLanguage.sGetText("S_BLACK_MARKET_SOLD"), TestGame.Find("MainScene/BlackMarketPanel/Grid/0/Price").GetComponent<UILabel>().text);
 
 		TestGame.Click("MainScene/BlackMarketPanel/EquipDescPopMenu/Button_Sell");
 		GameObject dialog = TestGame.Find("KCoreManager/ConnectPanel/SimpleMessageDialog");
 		TestGame.RunUntil(() => dialog.activeSelf);
-		Assert.Equal(KMulLanguage.sGetText("M_BLACK_MARKET_SELLED_ITEM_HINT", "120", KGameDefine.MONEY_NAME), dialog.transform.FindChild("Label").GetComponent<UILabel>().text);
-		Assert.Equal("5120", TestGame.Find("MainScene/BlackMarketPanel/Label_Money").GetComponent<UILabel>().text);
-		Assert.False(menu.gameObject.activeSelf);
+		Assert.Equal(KMulLanguage.sGetText("M_BLACK_MARKET_SELLED_ITEM_HINT", "400", KGameDefine.MONEY_NAME), dialog.transform.FindChild("Label").GetComponent<UILabel>().text);
+		Assert.Contains("\"slot_at\":12", menu.GNID_Sell());
 	}
 
 	[Fact]
