@@ -60,6 +60,7 @@ public class KMainSceneManager : MonoBehaviour
 	{
 		mMap = GetComponentInChildren<KMainSceneMap>();
 		UpdateModuleNumberHint();
+		TryToOpenMainSceneTeach();
 		if (sHasInitSubPanel)
 		{
 			sHasInitSubPanel = false;

@@ -30,7 +30,7 @@ public class KNetLoader_ToMainScene : KLoadingNetLoader
 		return mFinish;
 	}
 
-	/// <summary>Reply: the character fields, encoded_uid, nickname, vip_level, char_uid, activity_hint [11], signin/gold_consume/gold_charge/recover_ap flags, achievement_num, daily_hint, recover_flags [2].</summary>
+	/// <summary>Reply: the character fields, encoded_uid, nickname, vip_level, char_uid, activity_hint [11], signin/gold_consume/gold_charge/recover_ap flags, achievement_num, daily_hint, recover_flags [2], newbie_step (the tutorial's step; absent when it is done).</summary>
 	private void OnSuccess(JsonData data)
 	{
 		ValvaVio_Caches.sCharData.InitByJsonData(data);
@@ -49,6 +49,7 @@ public class KNetLoader_ToMainScene : KLoadingNetLoader
 		{
 			KMainSceneManager.sActive_DailyRecoverFlags[i] = data["recover_flags"][i].toBool();
 		}
+		KNewbieTeachManager.sNowStep = data.Contains("newbie_step") ? data["newbie_step"].toInt() : 100;
 		Summer_Cache.inventoryData.mReloadFlag = true;
 		Summer_Cache.skillCache.mReloadFlag = true;
 		Sky_Caches.heroCache.mReloadFlag = true;

@@ -41,8 +41,11 @@ public class KNewbieTeachManager : MonoBehaviour
 		New_HardModeDesc,
 	}
 
-	/// <summary>The current step; past every step (the start of a run) the tutorial is done.</summary>
+	/// <summary>The current step, from the player's data (KNetLoader_ToMainScene); past every step the tutorial is done.</summary>
 	public static int sNowStep = 100;
+
+	/// <summary>The open step's messages; this object is active while a step is open.</summary>
+	public UILabel mLabel;
 
 	public static bool sCheckForTeach(KNewbieTeach step)
 	{
@@ -53,6 +56,7 @@ public class KNewbieTeachManager : MonoBehaviour
 	{
 		if (sCheckForTeach(step))
 		{
+			gameObject.SetActive(false);
 			sNowStep = (int)step + plusStep;
 		}
 	}
@@ -76,7 +80,8 @@ public class KNewbieTeachManager : MonoBehaviour
 	{
 		if (sCheckForTeach(step))
 		{
-			Debug.Log("Teach " + step + ": " + (msgs == null ? "" : string.Join(" ", msgs)) + (focus == null ? "" : " -> " + focus.name));
+			mLabel.text = msgs == null ? "" : string.Join("\n", msgs);
+			gameObject.SetActive(true);
 		}
 	}
 }

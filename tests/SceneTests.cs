@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -27,18 +29,22 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void TutorialMovesOnOnlyForCurrentStep()
+	public void TutorialStepFromReplyOpensEventsOnSigninAndShows()
 	{
+		TestGame.Boot();
+		string town = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "GET_USER_INFO_FOR_MAINSCENE.json"));
+		TestGame.SetReply("GET_USER_INFO_FOR_MAINSCENE", town.Replace("\"signin\":1", "\"signin\":0").Replace("\"newbie_step\":100", "\"newbie_step\":22"));
 		TestGame.Load("GAME_MAIN");
-		KNewbieTeachManager teach = KCoreManager.inst.mConnectPanel.mNewbieTeachManager;
-		KNewbieTeachManager.sNowStep = (int)KNewbieTeachManager.KNewbieTeach.New_ClickStage;
 		try
 		{
-			teach.TryToCloseNewbieTeachWithPlusStep(KNewbieTeachManager.KNewbieTeach.New_EnterMission);
-			Assert.True(KNewbieTeachManager.sCheckForTeach(KNewbieTeachManager.KNewbieTeach.New_ClickStage));
-			teach.TryToCloseNewbieTeachWithPlusStep(KNewbieTeachManager.KNewbieTeach.New_ClickStage);
-			Assert.False(KNewbieTeachManager.sCheckForTeach(KNewbieTeachManager.KNewbieTeach.New_ClickStage));
-			Assert.True(KNewbieTeachManager.sCheckForTeach(KNewbieTeachManager.KNewbieTeach.New_EnterMission));
+			KLoadManager.GoSceneWithLoading(XS_Scene.GAME_MAIN, null, new KNetLoader_ToMainScene());
+			TestGame.RunUntil(() => Engine.Find("LoadManager") == null);
+			TestGame.Frames(2);
+			Assert.True(TestGame.Find("KCoreManager/ConnectPanel/NewbieTeachManager").activeSelf);
+			KActivity_MainPanel panel = TestGame.Find("MainScene/ActivityPanel").GetComponent<KActivity_MainPanel>();
+			panel.OpenPanel(null, -1); // the priorities would choose another page
+			TestGame.RunUntil(() => panel.gameObject.activeSelf);
+			Assert.True(panel.mSigninPanel.gameObject.activeSelf);
 		}
 		finally
 		{
