@@ -76,6 +76,7 @@ public class KMainSceneManager : MonoBehaviour
 	{
 		mMap = GetComponentInChildren<KMainSceneMap>();
 		UpdateModuleNumberHint();
+		TryToOpenMainSceneTeach();
 		if (sHasInitSubPanel)
 		{
 			sHasInitSubPanel = false;
