@@ -1,5 +1,6 @@
 public class FriendSimpleInfo
 {
+    public long mCharUID;
     public int mHeroID;
     public string mNickName;
 }

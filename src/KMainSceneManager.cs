@@ -32,6 +32,7 @@ public class KMainSceneManager : MonoBehaviour
 
 	public KConnectPanel mConnectPanel;
 	public KBlackMarketPanel mBlackMarketPanel;
+	public KFriendPanel mFriendPanel;
 	public KHintNumberLabel mHint_Daily;
 	public KHintNumberLabel mHint_Achievement;
 	public KHintNumberLabel mHint_Activity;
@@ -81,6 +82,11 @@ public class KMainSceneManager : MonoBehaviour
 		if (panel == SubPanel.BLACK_MARKET && mBlackMarketPanel != null)
 		{
 			mBlackMarketPanel.OpenPanel(null);
+			return;
+		}
+		if (panel == SubPanel.FRIEND)
+		{
+			mFriendPanel.OpenPanel();
 			return;
 		}
 		SKWindowManager windowManager = GetComponentInChildren<SKWindowManager>();

@@ -40,25 +40,23 @@ public class MarketProfileTests
 	}
 
 	[Fact]
-	public void FriendCellShowsAFriendAndReportsClicksOnlyThen()
+	public void FriendListFillsCellsFromTheReplyAndAFriendOpensItsGear()
 	{
-		Engine.Reset();
-		GameObject cell = (GameObject)Object.Instantiate(Resources.Load("Main/KFriendGrid"));
-		KFriendGrid grid = cell.GetComponent<KFriendGrid>();
-		object clicked = null;
-		Assert.False(cell.transform.FindChild("Background").gameObject.activeSelf);
-		UICamera.Click(cell);
+		TestGame.Boot();
+		TestGame.Load("GAME_MAIN");
+		KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.FRIEND);
+		KFriendPanel panel = TestGame.Find("MainScene/FriendPanel").GetComponent<KFriendPanel>();
+		TestGame.RunUntil(() => panel.gameObject.activeSelf);
+		Assert.Equal(new[] { "关羽", "张飞", "刘备", "" }, System.Array.ConvertAll(panel.mFriendGrids, g => g.mNameLabel.text));
+		Assert.Equal("hero_6", panel.mFriendGrids[1].mIconTextureSpr.mSprite.spriteName);
+		Assert.False(panel.mFriendGrids[3].transform.FindChild("Background").gameObject.activeSelf);
 
-		grid.SetFriendGrid(new FriendSimpleInfo { mHeroID = 4, mNickName = "Lin" }, obj => clicked = obj);
-		Assert.Equal("Lin", grid.mNameLabel.text);
-		Assert.Equal("hero_4", grid.mIconTextureSpr.mSprite.spriteName);
-		UICamera.Click(cell);
-		Assert.Same(grid, clicked);
-
-		grid.SetToNull();
-		clicked = null;
-		UICamera.Click(cell);
-		Assert.Null(clicked);
-		Assert.Equal("", grid.mNameLabel.text);
+		GameObject view = TestGame.Find("MainScene/CharInfoPanel/EquipView");
+		Assert.True(UICamera.Click(panel.mFriendGrids[3].gameObject));
+		TestGame.Frames(20);
+		Assert.False(view.activeSelf);
+		Assert.True(UICamera.Click(panel.mFriendGrids[1].gameObject));
+		TestGame.RunUntil(() => view.activeSelf);
+		Assert.Equal(2002L, typeof(KEquipView).GetField("mCharUid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view.GetComponent<KEquipView>()));
 	}
 }
