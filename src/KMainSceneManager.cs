@@ -42,6 +42,7 @@ public class KMainSceneManager : MonoBehaviour
 	public UIButton mButton_CharInfo;
 	public UIButton mButton_BlackMarket;
 	public UIButton mButton_ToBattle;
+	public KFriendPanel mFriendPanel;
 	public KHintNumberLabel mHint_Daily;
 	public KHintNumberLabel mHint_Achievement;
 	public KHintNumberLabel mHint_Activity;
@@ -98,6 +99,11 @@ public class KMainSceneManager : MonoBehaviour
 		if (panel == SubPanel.BLACK_MARKET && mBlackMarketPanel != null)
 		{
 			mBlackMarketPanel.OpenPanel(null);
+			return;
+		}
+		if (panel == SubPanel.FRIEND)
+		{
+			mFriendPanel.OpenPanel();
 			return;
 		}
 		SKWindowManager windowManager = GetComponentInChildren<SKWindowManager>();
