@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class AchievementTests
 {
-	// The reply file: type 0 claimed, 21 and 10 and 2 unfinished, 1 claimable.
+	// The reply file: type 0 claimed, 21, 10, 2 and 34 unfinished, 1 claimable.
 	static KAchievementPanel Open(int level)
 	{
 		TestGame.Boot();
@@ -42,7 +42,7 @@ public class AchievementTests
 	public void RowsClaimableFirstThenUnfinishedByPriorityWithoutClaimed()
 	{
 		KAchievementPanel panel = Open(11);
-		Assert.Equal(new[] { 1, 2, 10, 21 }, Rows(panel).Select(r => r.mContent.mTypeID));
+		Assert.Equal(new[] { 1, 2, 10, 21, 34 }, Rows(panel).Select(r => r.mContent.mTypeID));
 	}
 
 	[Fact]

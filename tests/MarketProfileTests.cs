@@ -50,7 +50,11 @@ public class MarketProfileTests
 	{
 		TestGame.Boot();
 		TestGame.Load("GAME_MAIN");
-		KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.FRIEND);
+		// the achievements' friend quest (34) goes to FRIEND
+		KAchievementPanel achievements = TestGame.Find("MainScene/AchievementPanel").GetComponent<KAchievementPanel>();
+		TestGame.Click("MainScene/Button_Achievement");
+		TestGame.RunUntil(() => achievements.gameObject.activeSelf);
+		Assert.True(UICamera.Click(System.Array.Find(achievements.mUIGrid.GetComponentsInChildren<KAchievementComp>(), r => r.mContent.mTypeID == 34).mButton_Take.gameObject));
 		KFriendPanel panel = TestGame.Find("MainScene/FriendPanel").GetComponent<KFriendPanel>();
 		TestGame.RunUntil(() => panel.gameObject.activeSelf);
 		Assert.Equal(new[] { "关羽", "张飞", "刘备", "" }, System.Array.ConvertAll(panel.mFriendGrids, g => g.mNameLabel.text));
