@@ -7,7 +7,7 @@ public class MarketProfileTests
 	{
 		TestGame.Boot();
 		TestGame.Load("GAME_MAIN");
-		KCoreManager.inst.mMainSceneManager.OpenSubPanel(KMainSceneManager.SubPanel.BLACK_MARKET);
+		TestGame.Click("MainScene/Button_BlackMarket");
 		TestGame.RunUntil(() => Engine.Find("MainScene/BlackMarketPanel/Grid/5") != null);
 		Assert.Equal("青龙偃月刀", TestGame.Find("MainScene/BlackMarketPanel/Grid/3/Name").GetComponent<UILabel>().text);
 		Assert.Equal(KMulLanguage.sGetText("S_BLACK_MARKET_SOLD"), TestGame.Find("MainScene/BlackMarketPanel/Grid/2/Price").GetComponent<UILabel>().text);

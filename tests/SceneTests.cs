@@ -42,7 +42,7 @@ public class SceneTests
 			TestGame.Frames(2);
 			Assert.True(TestGame.Find("KCoreManager/ConnectPanel/NewbieTeachManager").activeSelf);
 			KActivity_MainPanel panel = TestGame.Find("MainScene/ActivityPanel").GetComponent<KActivity_MainPanel>();
-			panel.OpenPanel(null, -1); // the priorities would choose another page
+			TestGame.Click("MainScene/Button_Activity"); // the priorities would choose another page
 			TestGame.RunUntil(() => panel.gameObject.activeSelf);
 			Assert.True(panel.mSigninPanel.gameObject.activeSelf);
 		}
