@@ -42,8 +42,8 @@ public class SKBattleUIMenuResult : MonoBehaviour
     public GotInvenInfoScript inventInfo;
 
     /// <summary>
-    /// Reward list from the last result. Once set, ShowReward builds nothing more, so a second call
-    /// cannot duplicate the reward items.
+    /// Reward list from the last result. Once set, ShowReward builds nothing more until Reset clears
+    /// it, so a second call cannot duplicate the reward items.
     /// </summary>
     private JsonData _inventJsonArr;
 
@@ -119,6 +119,16 @@ public class SKBattleUIMenuResult : MonoBehaviour
         tweenerChest.enabled = true;
         tweenerChest.Reset();
         rewardChest.SetActive(false);
+
+        // The previous battle's reward items go, so ShowReward builds this battle's.
+        if (rewardList != null)
+        {
+            for (int i = 0; i < rewardList.Length; i++)
+            {
+                Destroy(rewardList[i]);
+            }
+        }
+        _inventJsonArr = null;
 
         retryType = -1;
     }

@@ -61,8 +61,7 @@ public class SKUtils
         float[] ans = new float[res.Length];
         for (int i = 0; i < res.Length; ++i)
         {
-            // float.Parse uses the current culture, so a comma decimal locale can misread "1.5".
-            ans[i] = float.Parse(res[i]);
+            ans[i] = float.Parse(res[i], System.Globalization.CultureInfo.InvariantCulture);
         }
         return ans;
     }

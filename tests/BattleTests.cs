@@ -33,6 +33,11 @@ public class BattleTests
 		TestGame.RunUntil(() => !menu.rewardChest.activeSelf);
 		Assert.Equal("获得\n道具1 ×1", menu.connectPanel.mSimpleMessageDialog.mLabel.text);
 		Assert.Equal("下一关", menu.labelNext.text);
+		// a later result on the reset menu shows its own rewards, not the old ones
+		menu.Reset();
+		menu.ShowBattleResult(JsonData.Parse("{\"is_win\":true,\"reward\":[{\"type\":3,\"id\":2}],\"next_mission\":{\"stage\":0,\"m_id\":1}}"));
+		Assert.Equal(1, menu.rewardGrid.transform.childCount);
+		Assert.Equal("item_2", menu.rewardGrid.transform.GetChild(0).GetComponent<InventoryGrid>().mIcon.mSprite.spriteName);
 		TestGame.Click(Menu + "/menu/btnNext");
 		TestGame.RunUntil(() => TestGame.Find(Menu).GetComponent<SKBattleUIMenuResult>() != menu);
 		Assert.Equal(1, SKBattleDataManager.netSendJson["m_id"].AsInt);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class UtilsBuffTests
@@ -15,6 +16,13 @@ public class UtilsBuffTests
 	{
 		Assert.Equal(new[] { 1, 2, 3 }, SKUtils.Explode(",;", "1,2;3"));
 		Assert.Equal(new[] { 1.5f, 2f }, SKUtils.ExplodeFloat(",", "1.5,2"));
+		// a device whose locale writes decimals with a comma reads the same values
+		CultureInfo was = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		Assert.Equal(new[] { 1.5f, 2f }, SKUtils.ExplodeFloat(";", "1.5;2"));
+		CultureInfo.CurrentCulture = was;
 		int[][] rows = SKUtils.ExplodeEx(";", ",", "1,2;3");
 		Assert.Equal(new[] { 1, 2 }, rows[0]);
 		Assert.Equal(new[] { 3 }, rows[1]);
