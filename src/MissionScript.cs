@@ -109,12 +109,12 @@ public class MissionScript : MonoBehaviour
 	void MulLanguageInit()
 	{
 
-		UILabel[] l = StageWindow.transform.FindChild("StagePanel").FindChild("StageBtns").GetComponentsInChildren<UILabel>();
-		for (int i=0;i<l.Length; i++)
+		UILabel[] stageLabels = StageWindow.transform.FindChild("StagePanel").FindChild("StageBtns").GetComponentsInChildren<UILabel>();
+		for (int i=0;i<stageLabels.Length; i++)
 		{
 			// Labels are matched to stage names by child order, so label i shows stage i.
 			// Reordering the StageBtns children changes which name each button shows.
-			l[i].text = "[f9e568]"+KMulLanguage.sGetStageName(i);
+			stageLabels[i].text = "[f9e568]"+KMulLanguage.sGetStageName(i);
 		}
 	
 	}
@@ -285,8 +285,7 @@ public class MissionScript : MonoBehaviour
                 {
                     _rank_unit_list[rank_num - 1].transform.FindChild("Name").GetComponent<UILabel>().text = KGameDefine.BLUE_WORD + jsonData["rank_data"][i]["name"].toString();
                 }
-                string level_word = string.Empty;
-                _rank_unit_list[rank_num - 1].transform.FindChild("Level").GetComponent<UILabel>().text = level_word;
+                _rank_unit_list[rank_num - 1].transform.FindChild("Level").GetComponent<UILabel>().text = string.Empty;
 
                 _rank_unit_list[rank_num - 1].transform.FindChild("KIconTextureSprite").GetComponent<KIconTextureSprite>().Init(KGameDefine.InventoryType.HERO, jsonData["rank_data"][i]["hero_id"].toInt());
                 int stage_num = jsonData["rank_data"][i]["stage"].toInt();
@@ -316,15 +315,15 @@ public class MissionScript : MonoBehaviour
     void GetPlayerEquipView(GameObject sender)
     {
         // The row index comes from the row's position in the grid. For example, with cellHeight
-        // 100 and localPosition.y = -300, num = 300 / 100 = 3. The y value is cast to int before
+        // 100 and localPosition.y = -300, row = 300 / 100 = 3. The y value is cast to int before
         // dividing, so fractions are dropped first.
         int height = (int)sender.transform.parent.GetComponent<UIGrid>().cellHeight;
 
-        int num = (int)sender.transform.localPosition.y / height * -1;
+        int row = (int)sender.transform.localPosition.y / height * -1;
 
         if (KCoreManager.GetInst().mCharInfoPanelManager != null)
         {
-            KCoreManager.GetInst().mCharInfoPanelManager.equipView.InitEquipView(_cuid_arr[num]);
+            KCoreManager.GetInst().mCharInfoPanelManager.equipView.InitEquipView(_cuid_arr[row]);
         }   
     }
     /// <summary>
@@ -686,9 +685,9 @@ public class MissionScript : MonoBehaviour
                 MissionSpriteBase sBase = _missionSprites[i].GetComponent<MissionSpriteBase>();
                 sBase.BossSymbol.SetActive(false);
                 sBase.NowMission.SetActive(false);
-                GameObject SBG = _missionSprites[i].transform.FindChild("HeroName").gameObject;
-                UILabel heroName = SBG.GetComponentInChildren<UILabel>();
-                SBG.SetActive(false);
+                GameObject heroNamePlate = _missionSprites[i].transform.FindChild("HeroName").gameObject;
+                UILabel heroName = heroNamePlate.GetComponentInChildren<UILabel>();
+                heroNamePlate.SetActive(false);
 				if (stage_difficulty == Difficulty.NORMAL_STAGE)
 				{
 					UIButton rewardBtn = _missionSprites[i].transform.FindChild("RewardButton").GetComponent<UIButton>();
@@ -737,7 +736,7 @@ public class MissionScript : MonoBehaviour
 						// locked.
 						if (hero_name.Contains("兵") == false)
 						{
-							SBG.gameObject.SetActive(true);
+							heroNamePlate.SetActive(true);
 							heroName.text = hero_name;
 						}
 					}
@@ -765,7 +764,7 @@ public class MissionScript : MonoBehaviour
 						}
 						if (!hero_name.Contains("兵"))
 						{
-							SBG.gameObject.SetActive(true);
+							heroNamePlate.SetActive(true);
 							heroName.text = hero_name;
 						}
 
@@ -774,7 +773,7 @@ public class MissionScript : MonoBehaviour
 					{
 						_missionSprites[i].transform.FindChild("BG").GetComponent<UISprite>().spriteName = "5";
 						_missionSprites[i].transform.FindChild("BG2").gameObject.SetActive(false);
-						SBG.SetActive(false);
+						heroNamePlate.SetActive(false);
 						string enemy_id_string = KGameData.sJSData_MissionData[stageNum]["missions"][i]["enemy_id"].toString();
 						string[] enemy_id_tmp = enemy_id_string.Split(',');
 						int enemy_tmp_id = int.Parse(enemy_id_tmp[enemy_id_tmp.Length - 1]);
@@ -808,7 +807,7 @@ public class MissionScript : MonoBehaviour
 					
 						if (!hero_name.Contains("兵"))
 						{
-							SBG.gameObject.SetActive(true);
+							heroNamePlate.SetActive(true);
 							heroName.text = hero_name;
 						}
 					}
@@ -825,7 +824,7 @@ public class MissionScript : MonoBehaviour
 					
 						if (!hero_name.Contains("兵"))
 						{
-							SBG.gameObject.SetActive(true);
+							heroNamePlate.SetActive(true);
 							heroName.text = hero_name;
 						}
 					}
@@ -833,7 +832,7 @@ public class MissionScript : MonoBehaviour
 					{
 						_missionSprites[i].transform.FindChild("BG").GetComponent<UISprite>().spriteName = "5";
 						_missionSprites[i].transform.FindChild("BG2").gameObject.SetActive(false);
-						SBG.SetActive(false);
+						heroNamePlate.SetActive(false);
 						
 						if (!hero_name.Contains("兵"))
 						{
@@ -880,10 +879,10 @@ public class MissionScript : MonoBehaviour
 					{
 						now_mission_row = 0;
 					}
-					float right = now_mission_row * 242.0f;
-					if (right > 0)
+					float scrollY = now_mission_row * 242.0f;
+					if (scrollY > 0)
 					{
-						panel.MoveRelative(new Vector3(0, right, 0));
+						panel.MoveRelative(new Vector3(0, scrollY, 0));
 					}
 				}
 			}
@@ -1010,12 +1009,12 @@ public class MissionScript : MonoBehaviour
 
 			// The tutorials point at the first and second mission cells, so a stage must have at
 			// least two missions when these steps are active.
-			GameObject believeObj = _missionSprites[0];
-			connectPanel.mNewbieTeachManager.TryToOpenNewbieTeach(KNewbieTeachManager.KNewbieTeach.New_EnterMission, believeObj);
+			GameObject focusObj = _missionSprites[0];
+			connectPanel.mNewbieTeachManager.TryToOpenNewbieTeach(KNewbieTeachManager.KNewbieTeach.New_EnterMission, focusObj);
 
 			connectPanel.mNewbieTeachManager.TryToCloseNewbieTeachWithPlusStep(KNewbieTeachManager.KNewbieTeach.New_SkillClickStage);
-			believeObj = _missionSprites[1];
-			connectPanel.mNewbieTeachManager.TryToOpenNewbieTeach(KNewbieTeachManager.KNewbieTeach.New_SkillEnterMission, believeObj);
+			focusObj = _missionSprites[1];
+			connectPanel.mNewbieTeachManager.TryToOpenNewbieTeach(KNewbieTeachManager.KNewbieTeach.New_SkillEnterMission, focusObj);
         }
 		IsStageInit = false;
 		InitMap();
@@ -1225,7 +1224,6 @@ public class MissionScript : MonoBehaviour
         if (gotIds.Length > 0)
         {
             string[] gotIdsArr = gotIds.Split(',');
-            nowGotReward = null;
             nowGotReward = new int[gotIdsArr.Length];
 
             for (int i = 0; i < gotIdsArr.Length; ++i)
@@ -1356,18 +1354,18 @@ public class MissionScript : MonoBehaviour
         {
 			// The highest repeat count the stamina pays for uses integer division. For example, 47
 			// stamina at cost 6 gives 7. The cost values must be non-zero or the division throws.
-			int maxAP	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
+			int maxRobNum	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
 			if (stage_difficulty == Difficulty.HARD_STAGE)
 			{
-				maxAP = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
+				maxRobNum = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
 			}
             _isPlusOnPress = true;
             ++_robNum;
-            // When stamina covers no repeat, maxAP is 0 and _robNum becomes 0 here. SetRobNum then
+            // When stamina covers no repeat, maxRobNum is 0 and _robNum becomes 0 here. SetRobNum then
             // raises it back to 1.
-            if (_robNum >= maxAP)
+            if (_robNum >= maxRobNum)
             {
-                _robNum = maxAP;
+                _robNum = maxRobNum;
             }
             SetRobNum();
             // The press itself counts as one step. Resetting the counter makes holding the button
@@ -1404,18 +1402,18 @@ public class MissionScript : MonoBehaviour
         {
             _robNumSecCount += Time.deltaTime;
 
-			int maxAP	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
+			int maxRobNum	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
 			if (stage_difficulty == Difficulty.HARD_STAGE)
 			{
-				maxAP = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
+				maxRobNum = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
 			}
             // While the button is held, the count changes by one about every 0.1 s and is capped
             // at the stamina maximum, the same as a single press.
             if (_robNumSecCount > 0.1f)
             {
-                if (_robNum + 1 >= maxAP)
+                if (_robNum + 1 >= maxRobNum)
                 {
-                    _robNum = maxAP;
+                    _robNum = maxRobNum;
                 }
                 else
                 {
@@ -1446,8 +1444,7 @@ public class MissionScript : MonoBehaviour
         {
             _robNum = 1;
         }
-        UILabel text = robPart.transform.FindChild("RobNum").FindChild("NumLabel").GetComponent<UILabel>();
-        text.text = _robNum + "";
+        robPart.transform.FindChild("RobNum").FindChild("NumLabel").GetComponent<UILabel>().text = _robNum + "";
     }
     void RobProcOnClick(GameObject sender)
     {
@@ -1690,14 +1687,14 @@ public class MissionScript : MonoBehaviour
 
 	void SetMaxRobTimes(GameObject sender)
 	{
-		int maxAP	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
+		int maxRobNum	= ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_COST"].toInt();
 		if (stage_difficulty == Difficulty.HARD_STAGE)
 		{
-			maxAP = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
+			maxRobNum = ValvaVio_Caches.sCharData.mAP / KGameData.sJsObjData_GameStaticValues["STAGE_BATTLE_HARD_COST"].toInt();
 		}
 		// Max uses the same stamina division as the plus button. With too little stamina the count
 		// stays at 1.
-		_robNum	= maxAP;
+		_robNum	= maxRobNum;
 		if (_robNum == 0)
 		{
 			_robNum	= 1;

@@ -123,7 +123,7 @@ public class SkillScript : ModuleWindowBase {
 		if (leftFree > 0) {
 			//show free num
 			_goldImg.SetActive (false);
-			_freeLabel.GetComponent<UILabel> ().text = KMulLanguage.sGetText("S_SKILL_FREE_NUM") + ((int)leftFree);
+			_freeLabel.GetComponent<UILabel> ().text = KMulLanguage.sGetText("S_SKILL_FREE_NUM") + leftFree;
 		} else {
 			//show cost gold
 			_goldImg.SetActive (true);
@@ -146,9 +146,9 @@ public class SkillScript : ModuleWindowBase {
             // The finger target is the first slot, placed in window space by adding the slot's
             // parent and grandparent local positions. The depth of -50 keeps it in front of the
             // grid.
-            Vector3 posLeft = _equipedSkill[0].transform.parent.localPosition;
-            Vector3 posRight = _equipedSkill[0].transform.parent.parent.localPosition;
-            endPos = new Vector3(posLeft.x + posRight.x, posLeft.y + posRight.y, -50);
+            Vector3 slotParentPos = _equipedSkill[0].transform.parent.localPosition;
+            Vector3 slotGrandparentPos = _equipedSkill[0].transform.parent.parent.localPosition;
+            endPos = new Vector3(slotParentPos.x + slotGrandparentPos.x, slotParentPos.y + slotGrandparentPos.y, -50);
 
             
             float gridX = _skillSprites[0].transform.parent.GetComponent<UIGrid>().cellWidth;
@@ -166,8 +166,8 @@ public class SkillScript : ModuleWindowBase {
                     float offestX = (i % 10) * gridX;
                     float offestY = (i / -10) * gridY;
 
-                    Vector3 rightPos = _skillSprites[0].transform.parent.localPosition;
-                    startPos = new Vector3(rightPos.x + offestX, rightPos.y + offestY, -50);
+                    Vector3 gridPos = _skillSprites[0].transform.parent.localPosition;
+                    startPos = new Vector3(gridPos.x + offestX, gridPos.y + offestY, -50);
                     break;
                 }
             }
@@ -192,58 +192,58 @@ public class SkillScript : ModuleWindowBase {
         }
 
 		UISprite bar1 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Atk").FindChild ("Expert_content").GetComponent<UISprite> ();
-		UISprite text1 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Atk").FindChild ("Word").GetComponent<UISprite> ();
+		UISprite word1 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Atk").FindChild ("Word").GetComponent<UISprite> ();
 		// Each mastery bar fills by one fifth for each mastery level, counting from -1 and capped
 		// at full. For example, an expert value of 1 gives 0.4, 4 or more gives 1.0, and -1 gives
 		// 0 with a gray label.
 		float val1 = (Summer_Cache.skillCache.skillExpert [0] + 1) / 5.0f;
 		if (val1 > 1.0f) val1 = 1.0f;
 		if (val1 > 0) {
-			text1.color = Color.white;
+			word1.color = Color.white;
 		} else {
-			text1.color = Color.gray;
+			word1.color = Color.gray;
 		}
 		bar1.fillAmount = val1;
 
 		UISprite bar2 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Def").FindChild ("Expert_content").GetComponent<UISprite> ();
-		UISprite text2 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Def").FindChild ("Word").GetComponent<UISprite> ();
+		UISprite word2 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Def").FindChild ("Word").GetComponent<UISprite> ();
 		float val2 = (Summer_Cache.skillCache.skillExpert [1] + 1) / 5.0f;
 		if (val2 > 1.0f) {
 			val2 = 1.0f;
-			text2.color = Color.white;
+			word2.color = Color.white;
 		}
 		if (val2 > 0) {
-			text2.color = Color.white;
+			word2.color = Color.white;
 		} else {
-			text2.color = Color.gray;
+			word2.color = Color.gray;
 		}
 		bar2.fillAmount = val2;
 
 		UISprite bar3 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Asst").FindChild ("Expert_content").GetComponent<UISprite> ();
-		UISprite text3 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Asst").FindChild ("Word").GetComponent<UISprite> ();
+		UISprite word3 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Asst").FindChild ("Word").GetComponent<UISprite> ();
 		float val3 = (Summer_Cache.skillCache.skillExpert [2] + 1) / 5.0f;
 		if (val3 > 1.0f) {
 			val3 = 1.0f;
-			text3.color = Color.white;
+			word3.color = Color.white;
 		}
 		if (val3 > 0) {
-			text3.color = Color.white;
+			word3.color = Color.white;
 		} else {
-			text3.color = Color.gray;
+			word3.color = Color.gray;
 		}
 		bar3.fillAmount = val3;
 
 		UISprite bar4 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Spc").FindChild ("Expert_content").GetComponent<UISprite> ();
-		UISprite text4 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Spc").FindChild ("Word").GetComponent<UISprite> ();
+		UISprite word4 = _skillWindow.transform.FindChild ("SkillLayout").FindChild ("Spc").FindChild ("Word").GetComponent<UISprite> ();
 		float val4 = (Summer_Cache.skillCache.skillExpert [3] + 1) / 5.0f;
 		if (val4 > 1.0f) {
 			val4 = 1.0f;
-			text4.color = Color.white;
+			word4.color = Color.white;
 		}
 		if (val4 > 0) {
-			text4.color = Color.white;
+			word4.color = Color.white;
 		} else {
-			text4.color = Color.gray;
+			word4.color = Color.gray;
 		}
 		bar4.fillAmount = val4;
 
@@ -397,7 +397,7 @@ public class SkillScript : ModuleWindowBase {
 		if (leftFree > 0) {
 			//show free num
 			_goldImg.SetActive (false);
-			_freeLabel.GetComponent<UILabel> ().text = KMulLanguage.sGetText("S_SKILL_FREE_NUM") + ((int)leftFree);
+			_freeLabel.GetComponent<UILabel> ().text = KMulLanguage.sGetText("S_SKILL_FREE_NUM") + leftFree;
 		} else {
 			//show cost gold
 			_goldImg.SetActive (true);
