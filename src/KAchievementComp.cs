@@ -24,15 +24,14 @@ public class KAchievementComp : MonoBehaviour
         UIEventListener.Get(this.mButton_Take.gameObject).onClick = BtnCallback_Take;
         mContent = content;
         mLabel_Name.text = content.mName;
-        int du = content.mCount;
-        if (du > content.mMaxCount)
+        int shownCount = content.mCount;
+        if (shownCount > content.mMaxCount)
         {
-            du = content.mMaxCount;
+            shownCount = content.mMaxCount;
         }
-        mLabel_Prograss.text = KMulLanguage.sGetText("M_ACHIEVEMENT_PROGRASS", new string[] { "" + du, "" + content.mMaxCount });
+        mLabel_Prograss.text = KMulLanguage.sGetText("M_ACHIEVEMENT_PROGRASS", new string[] { "" + shownCount, "" + content.mMaxCount });
         this.UpdateButtonState();
-        string awardData = content.mAwardData;
-        this.mAwardGrid.SetData(this.mAchievementPanel.mAwardBaseObj, false, awardData);
+        this.mAwardGrid.SetData(this.mAchievementPanel.mAwardBaseObj, false, content.mAwardData);
     }
 
     /// <summary>

@@ -220,7 +220,7 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 		// A takeable reward adds 300 and a nonzero hint count adds 200. Gold_Charge with both
 		// becomes 3+500=503, above any unboosted base.
 		int hintPriorityValue = 300;
-		int betaPriorityValue = 200;
+		int eventPointPriorityValue = 200;
 
 		// new priority
 		for(int i = 0 ; i < moduleCount ; ++ i)
@@ -234,7 +234,7 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 				
 				if(MeldaniaK_Caches.sACT_GoldConsumeAllowTake)
 				{tmpPriority += hintPriorityValue;}
@@ -244,7 +244,7 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 				
 				if(MeldaniaK_Caches.sACT_GoldChargeAllowTake)
 				{tmpPriority += hintPriorityValue;}
@@ -254,28 +254,28 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 			}
 				break;
 			case ActivityType.LaoHuJi:
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 			}
 				break;
 			case ActivityType.LimitBuyGift:
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 			}
 				break;
 			case ActivityType.DayDayCharge:
 			{
 				// event point hint
 				if(MeldaniaK_Caches.sActivityHintJsonData[i].toInt() != 0)
-				{tmpPriority += betaPriorityValue;}
+				{tmpPriority += eventPointPriorityValue;}
 			}
 				break;
 			case ActivityType.INVITE_FRIEND	:

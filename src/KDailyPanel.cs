@@ -151,18 +151,18 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         mTmpKey = key;
 
         string awardStr = KGameData.sJsObjData_CustomGiftData[key]["award"].toString();
-        int iconName = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
+        int iconId = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
 
         mTakeAwardIdx = 0;
-        bool flag = mPoint >= mSmallChestPoint && mTakedFlag[0] == false;
+        bool canTake = mPoint >= mSmallChestPoint && mTakedFlag[0] == false;
 
-        if (flag)
+        if (canTake)
         {
             TakeAward();
         }
         else
         {
-            mChestDetailPanel.Open(awardStr, iconName,new CommCallback(TakeAward), flag);
+            mChestDetailPanel.Open(awardStr, iconId,new CommCallback(TakeAward), canTake);
         }
     }
     void BtnCallback_MediumChest(GameObject go)
@@ -171,19 +171,19 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         mTmpKey = key;
 
         string awardStr = KGameData.sJsObjData_CustomGiftData[key]["award"].toString();
-        int iconName = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
+        int iconId = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
 
         mTakeAwardIdx = 1;
 
-        bool flag = mPoint >= mMediumChestPoint && mTakedFlag[1] == false;
+        bool canTake = mPoint >= mMediumChestPoint && mTakedFlag[1] == false;
 
-        if (flag)
+        if (canTake)
         {
             TakeAward();
         }
         else
         {
-            mChestDetailPanel.Open(awardStr, iconName, new CommCallback(TakeAward), flag);
+            mChestDetailPanel.Open(awardStr, iconId, new CommCallback(TakeAward), canTake);
         }
     }
     void BtnCallback_BigChest(GameObject go)
@@ -192,18 +192,18 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         mTmpKey = key;
 
         string awardStr = KGameData.sJsObjData_CustomGiftData[key]["award"].toString();
-        int iconName = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
+        int iconId = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
         mTakeAwardIdx = 2;
-        bool flag = mPoint >= mBigChestPoint && mTakedFlag[2] == false;
+        bool canTake = mPoint >= mBigChestPoint && mTakedFlag[2] == false;
 
-        if (flag)
+        if (canTake)
         {
             TakeAward();
         }
         else
         {
-            // Same expression as flag, so it is always false in this branch.
-            mChestDetailPanel.Open(awardStr, iconName, new CommCallback(TakeAward), mPoint >= mBigChestPoint && mTakedFlag[2] == false);
+            // Same expression as canTake, so it is always false in this branch.
+            mChestDetailPanel.Open(awardStr, iconId, new CommCallback(TakeAward), mPoint >= mBigChestPoint && mTakedFlag[2] == false);
         }
 
       
@@ -214,19 +214,19 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         mTmpKey = key;
 
         string awardStr = KGameData.sJsObjData_CustomGiftData[key]["award"].toString();
-        int iconName = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
+        int iconId = KGameData.sJsObjData_CustomGiftData[key]["icon_id"].toInt();
 
         mTakeAwardIdx = 3;
 
-        bool flag = mPoint >= mLargeChestPoint && mTakedFlag[3] == false;
+        bool canTake = mPoint >= mLargeChestPoint && mTakedFlag[3] == false;
 
-        if (flag)
+        if (canTake)
         {
             TakeAward();
         }
         else
         {
-            mChestDetailPanel.Open(awardStr, iconName, new CommCallback(TakeAward), mPoint >= mLargeChestPoint && mTakedFlag[3] == false);
+            mChestDetailPanel.Open(awardStr, iconId, new CommCallback(TakeAward), mPoint >= mLargeChestPoint && mTakedFlag[3] == false);
         }
     }
     #endregion
@@ -498,15 +498,14 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
         for (int i = 0; i < mListQustObjs.Count; ++i)
         {
 			// Sort key written into the row name.
-			int value = 0;
+			int sortKey = 0;
             if (i < mQuestData.Count)
             {
                 JsonData d = mQuestData[i];
 
                 QuestType qType = (QuestType)d["quest_type_int"].toInt();
                 // E.g. type 6 looks up "S_DAILY_QUEST_NAME_6".
-                string str = "S_DAILY_QUEST_NAME_" + (int)qType;
-                string questName = KMulLanguage.sGetText(str);
+                string questName = KMulLanguage.sGetText("S_DAILY_QUEST_NAME_" + (int)qType);
                 // These two types use fixed text in place of the localized name.
                 if (qType == QuestType.PurgatoryChallengeEnd)
                 {
@@ -566,7 +565,7 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
                 // type returns {0,0} and scores 50.
                 if (moduleAvailable[0] == 0)
                 {
-                    value = 50 - moduleAvailable[1];
+                    sortKey = 50 - moduleAvailable[1];
                 }
                 else
                 {
@@ -574,26 +573,26 @@ public class KDailyPanel : MonoBehaviour , KSubPanelBase {
                     // with extra runs left 300, fully done 100.
                     if (nowNum < maxNum)
                     {
-                        value = 500;
+                        sortKey = 500;
 
                         if (qType == QuestType.DailyHeroTake) //武将招募是增加限时
                         {
-                            value = 1000;
+                            sortKey = 1000;
                         }
                     }
                     else if (extraRemain > 0)
                     {
-                        value = 300;
+                        sortKey = 300;
                     }
                     else
                     {
-                        value = 100;
+                        sortKey = 100;
                     }
                 }
 
 
                 // The row's name carries its sort key for the comparator below.
-                mListQustObjs[i].gameObject.name = string.Empty + value;
+                mListQustObjs[i].gameObject.name = string.Empty + sortKey;
 
             }
         }

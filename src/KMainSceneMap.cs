@@ -207,8 +207,8 @@ public class KMainSceneMap : KMapBase
             _smoothMoveCamDeltaX = _smoothMoveCamDeltaX * 0.9f;
             _smoothMoveCamDeltaY = _smoothMoveCamDeltaY * 0.9f;
 
-            Vector2 str = this.scroll(_smoothMoveCamDeltaX, _smoothMoveCamDeltaY);
-            UpdateDistantView(str);
+            Vector2 movedOff = this.scroll(_smoothMoveCamDeltaX, _smoothMoveCamDeltaY);
+            UpdateDistantView(movedOff);
 
             // Only the horizontal speed or border ends coasting, so vertical drift ends together
             // with horizontal.
@@ -235,8 +235,8 @@ public class KMainSceneMap : KMapBase
             float deltaX = Input.mousePosition.x - _dragCamStartPos.x;
             float deltaY = Input.mousePosition.y - _dragCamStartPos.y;
 
-            Vector2 str = this.scroll(deltaX, deltaY);
-            UpdateDistantView(str);
+            Vector2 movedOff = this.scroll(deltaX, deltaY);
+            UpdateDistantView(movedOff);
 
             // Counts held frames so the release can tell a quick flick from a slow drag.
             _smoothMoveCamCnt++;

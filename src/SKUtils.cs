@@ -9,8 +9,7 @@ public class SKUtils
 
     public static string GetAssetsPath(string filePath)
     {
-        string filePath2 = "jar:file://" + Application.dataPath + "!/assets/";
-        return filePath2 + "assetbundles/" + filePath;
+        return "jar:file://" + Application.dataPath + "!/assets/assetbundles/" + filePath;
     }
 
     /// <summary>
