@@ -179,8 +179,8 @@ public class EliteScript : MonoBehaviour
 		}
 		rewardGrid.GetComponent<UIGrid>().Reposition();
 
-		UILabel name = EliteWindow.transform.FindChild("StageName").FindChild("NameLabel").GetComponent<UILabel>();
-		name.text = KMulLanguage.sGetStageName(_stage_num);
+		UILabel nameLabel = EliteWindow.transform.FindChild("StageName").FindChild("NameLabel").GetComponent<UILabel>();
+		nameLabel.text = KMulLanguage.sGetStageName(_stage_num);
 
 		GameObject closeBtn = EliteWindow.transform.FindChild("MissionPanel").FindChild("BGPanel").FindChild("CloseButton").gameObject;
 		UIEventListener.Get(closeBtn).onClick = MissionCloseOnClick;
@@ -319,8 +319,8 @@ public class EliteScript : MonoBehaviour
 		}
 		rewardGrid.GetComponent<UIGrid>().Reposition();
 
-		UILabel name = EliteWindow.transform.FindChild("StageName").FindChild("NameLabel").GetComponent<UILabel>();
-		name.text = KMulLanguage.sGetStageName(elite_stage);
+		UILabel nameLabel = EliteWindow.transform.FindChild("StageName").FindChild("NameLabel").GetComponent<UILabel>();
+		nameLabel.text = KMulLanguage.sGetStageName(elite_stage);
 
 		UILabel ChallengeLabel = EliteWindow.transform.FindChild("Challenge").FindChild("NumLabel").GetComponent<UILabel>();
 		// elite_challenge_num is the stage's remaining tries today, free and bought together.
@@ -513,7 +513,7 @@ public class EliteScript : MonoBehaviour
 
 		char[] split_1 = { ',' };
 		char[] split_2 = {';'};
-		List<EliteReward> reward_list = new List<EliteReward>();
+		List<EliteReward> rewards = new List<EliteReward>();
 
         string drop_equip = KGameData.sJSData_DungeonData[elite_stage]["drop_equip"].toString();
 		if (!drop_equip.Equals("-1")) {
@@ -524,7 +524,7 @@ public class EliteScript : MonoBehaviour
 				int equip_id = int.Parse(equip_arr[i]);
                 _reward.name = KMulLanguage.sGetText("M_ELITE_RANDOM_EQUIP", equip_id);
 
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -548,7 +548,7 @@ public class EliteScript : MonoBehaviour
 					set_name +=  KMulLanguage.sGetText("S_ELITE_TU");
 				}
 				_reward.name = KMulLanguage.sGetText("M_ELITE_RANDOM_SET", set_name);
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -562,7 +562,7 @@ public class EliteScript : MonoBehaviour
 				_reward.type = EliteRewardType.GEM;
 				_reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM_GEM");
 
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -584,7 +584,7 @@ public class EliteScript : MonoBehaviour
                     _reward.rare = int.Parse(hero_arr[i]);
                     _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM") + KGameDefine.HeroRareCN[_reward.rare];
 
-                    reward_list.Add(_reward);
+                    rewards.Add(_reward);
                 }
             }
             
@@ -601,7 +601,7 @@ public class EliteScript : MonoBehaviour
                 _reward.rare = int.Parse(pet_arr[i]);
                 _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM") + KGameDefine.PetRareCN[_reward.rare];
 
-                reward_list.Add(_reward);
+                rewards.Add(_reward);
             }
         }
         // A clip row is shown only when the key exists, whatever its value is.
@@ -611,9 +611,9 @@ public class EliteScript : MonoBehaviour
             _reward.type = EliteRewardType.CLIP;
             _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM_CLIP");
 
-            reward_list.Add(_reward);
+            rewards.Add(_reward);
         }
-        return reward_list;
+        return rewards;
 	}
 
 	/// <summary>
@@ -623,7 +623,7 @@ public class EliteScript : MonoBehaviour
 	private List<EliteReward> GetRewardData(int _stage_num, int _mission_num, MissionScript.Difficulty diff) {
 		char[] split_1 = { ',' };
 		char[] split_2 = { ';' };
-		List<EliteReward> reward_list = new List<EliteReward>();
+		List<EliteReward> rewards = new List<EliteReward>();
 
 		// 从json数据中获取重要参数
 		JsonData data = KGameData.sJSData_MissionData;
@@ -641,7 +641,7 @@ public class EliteScript : MonoBehaviour
 				int equip_id = int.Parse(equip_arr[i]);
                 _reward.name = KMulLanguage.sGetText("M_ELITE_RANDOM_EQUIP", equip_id);
 
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -662,7 +662,7 @@ public class EliteScript : MonoBehaviour
 					set_name +=  KMulLanguage.sGetText("S_ELITE_TU");
 				}
 				_reward.name = KMulLanguage.sGetText("M_ELITE_RANDOM_SET", set_name);
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -674,7 +674,7 @@ public class EliteScript : MonoBehaviour
 				_reward.type = EliteRewardType.GEM;
 				_reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM_GEM");
 
-				reward_list.Add(_reward);
+				rewards.Add(_reward);
 			}
 		}
 
@@ -694,7 +694,7 @@ public class EliteScript : MonoBehaviour
                     _reward.rare = int.Parse(hero_arr[i]);
                     _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM") + KGameDefine.HeroRareCN[_reward.rare];
 
-                    reward_list.Add(_reward);
+                    rewards.Add(_reward);
                 }
             }
 
@@ -711,7 +711,7 @@ public class EliteScript : MonoBehaviour
                 _reward.rare = int.Parse(pet_arr[i]);
                 _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM") + KGameDefine.PetRareCN[_reward.rare];
 
-                reward_list.Add(_reward);
+                rewards.Add(_reward);
             }
         }
         if (data[_stage_num].Contains("drop_trea_0"))
@@ -720,8 +720,8 @@ public class EliteScript : MonoBehaviour
             _reward.type = EliteRewardType.CLIP;
             _reward.name = KMulLanguage.sGetText("S_ELITE_RANDOM_CLIP");
 
-            reward_list.Add(_reward);
+            rewards.Add(_reward);
         }
-        return reward_list;
+        return rewards;
 	}
 }

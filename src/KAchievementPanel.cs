@@ -235,7 +235,7 @@ public class KAchievementPanel : MonoBehaviour, KSubPanelBase
             content.mCount = json_achievement[i]["cnt"].toInt();
             content.mMaxCount = json_achievement[i]["max_cnt"].toInt();
             // Only a flag of exactly 1 counts as claimed. Any other value is treated as unclaimed.
-            content.mTaked = (json_achievement[i]["taked_flag"].toInt() == 1) ? true : false;
+            content.mTaked = json_achievement[i]["taked_flag"].toInt() == 1;
             content.mTypeID = json_achievement[i]["type_id"].toInt();
 
             int typeID = content.mTypeID;

@@ -164,7 +164,7 @@ public class SKBattleUIMenuResult : MonoBehaviour
         if (!isReplay && resultData.Contains("level_up"))
         {
             InputDisable();
-            iTween.MoveTo(gameObject, iTween.Hash("time", 1.5f, "oncomplete", "ShowLevelUp", "oncompleteparams", resultData as object));
+            iTween.MoveTo(gameObject, iTween.Hash("time", 1.5f, "oncomplete", "ShowLevelUp", "oncompleteparams", resultData));
         }
 
         SKBattleDataManager.RunResultCallBack(this, resultData);
@@ -214,10 +214,10 @@ public class SKBattleUIMenuResult : MonoBehaviour
         labelResult.text = text;
     }
 
-    public void SetNext(bool hashNext)
+    public void SetNext(bool hasNext)
     {
         retryType = 2;
-        btnNext.gameObject.SetActive(hashNext);
+        btnNext.gameObject.SetActive(hasNext);
         labelNext.text = KMulLanguage.sGetText("S_BATTLE_NEXT");
     }
 
@@ -449,8 +449,8 @@ public class SKBattleUIMenuResult : MonoBehaviour
 
         // The grid is centred on at most four cells. Example: with three rewards and a cell width
         // of 100, it shifts by -100.
-        int num = Math.Min(4, count);
-        rewardGrid.transform.localPosition = new Vector3(-1 * rewardGrid.cellWidth / 2 * (num - 1), 0, 0);
+        int shownCount = Math.Min(4, count);
+        rewardGrid.transform.localPosition = new Vector3(-1 * rewardGrid.cellWidth / 2 * (shownCount - 1), 0, 0);
     }
 
     void OKCallBack()
@@ -545,7 +545,7 @@ public class SKBattleUIMenuResult : MonoBehaviour
             if (resultData.Contains("get_star"))
             {
                 int addStar = resultData["get_star"].toInt();
-                buf += "\n" + ("初次通过获得") + KGameDefine.RED_WORD + addStar + "[-]个星星";
+                buf += "\n" + "初次通过获得" + KGameDefine.RED_WORD + addStar + "[-]个星星";
             }
             menu.SetResultText( buf );
             int stage = SKBattleDataManager.netSendJson["stage"].AsInt;

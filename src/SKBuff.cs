@@ -141,7 +141,7 @@ internal class SKBuffPiLao : SKBuff
     /// </summary>
     public bool SkipRound()
     {
-        bool result = this.roundCount > 0 ? true : false;
+        bool result = this.roundCount > 0;
 
         this.roundCount--;
 
