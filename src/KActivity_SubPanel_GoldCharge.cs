@@ -9,7 +9,7 @@ public class KActivity_SubPanel_GoldCharge : MonoBehaviour
 	{
 		for (int i = 0; i < data["open_module_id"].Count; i++)
 		{
-			if (data["open_module_id"][i].toInt() == 7)
+			if (data["open_module_id"][i].toInt() == (int)KActivity_MainPanel.ActivityType.Gold_Charge)
 			{
 				gameObject.SetActive(true);
 				return true;

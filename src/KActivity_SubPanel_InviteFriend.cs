@@ -9,7 +9,7 @@ public class KActivity_SubPanel_InviteFriend : MonoBehaviour
 	{
 		for (int i = 0; i < data["open_module_id"].Count; i++)
 		{
-			if (data["open_module_id"][i].toInt() == 2)
+			if (data["open_module_id"][i].toInt() == (int)KActivity_MainPanel.ActivityType.INVITE_FRIEND)
 			{
 				gameObject.SetActive(true);
 				return true;

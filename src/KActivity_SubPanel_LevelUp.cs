@@ -22,7 +22,7 @@ public class KActivity_SubPanel_LevelUp : MonoBehaviour
 	{
 		for (int i = 0; i < data["open_module_id"].Count; i++)
 		{
-			if (data["open_module_id"][i].toInt() == 1)
+			if (data["open_module_id"][i].toInt() == (int)KActivity_MainPanel.ActivityType.LEVEL_UP)
 			{
 				gameObject.SetActive(true);
 				InitRows(data["level_up"]);

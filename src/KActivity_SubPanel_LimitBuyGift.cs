@@ -9,7 +9,7 @@ public class KActivity_SubPanel_LimitBuyGift : MonoBehaviour
 	{
 		for (int i = 0; i < data["open_module_id"].Count; i++)
 		{
-			if (data["open_module_id"][i].toInt() == 9)
+			if (data["open_module_id"][i].toInt() == (int)KActivity_MainPanel.ActivityType.LimitBuyGift)
 			{
 				gameObject.SetActive(true);
 				return true;

@@ -20,10 +20,10 @@ public class KAward_Take_Comp : MonoBehaviour
     /// The index is what both callbacks receive, so the owner decides per entry whether it can be
     /// taken and what taking does.
     /// </summary>
-    public void Init(string title, int icon, int index, string awardData, CommCallbackSysObj takeCallback, CommBoolCallbackSysObj boolCallback, string initButtonText)
+    public void Init(string title, int icon, int index, string awardData, CommCallbackSysObj takeCallback, CommBoolCallbackSysObj allowTakeCallback, string initButtonText)
     {
         this.mIndex = index;
-        this.mAllowTakeCallback = boolCallback;
+        this.mAllowTakeCallback = allowTakeCallback;
         this.mIconID = icon;
         this.mTakeCallback = takeCallback;
         this.mLabelTitle.text = title;
@@ -40,7 +40,7 @@ public class KAward_Take_Comp : MonoBehaviour
     {
         // Asks the owner each time rather than caching, so the button reflects the current state
         // after claims.
-        if (this.mAllowTakeCallback((object)this.mIndex))
+        if (this.mAllowTakeCallback(this.mIndex))
         {
             this.mButton_Take.KSetIsEnable(true);
         }
@@ -77,7 +77,7 @@ public class KAward_Take_Comp : MonoBehaviour
 
     private void Take()
     {
-        this.mTakeCallback((object)this.mIndex);
+        this.mTakeCallback(this.mIndex);
     }
 
     private void BtnCallback_Take(GameObject go) // = UIEventListener.VoidDelegate

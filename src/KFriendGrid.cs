@@ -39,7 +39,7 @@ public class KFriendGrid : KInventoryItem
     {
         if (this.mCommCallback != null)
         {
-            this.mCommCallback((object)this);
+            this.mCommCallback(this);
         }
     }
 

@@ -4,9 +4,9 @@ using UnityEngine;
 public class KNewbieTeachManager : MonoBehaviour
 {
 	/// <summary>
-	/// Steps in tutorial order; step - 1 is the step before (src/SKBattleUIMenuResult.cs:594,
-	/// src/SKTreasureBattle.cs:165). New_HardModeClickStage is 0 so that closing it with plus steps
-	/// 93, 95, 96 (src/MissionScript.cs:993-1006) lands on the hard-mode steps those lines open next.
+	/// Steps in tutorial order; step - 1 is the step before, which each StartNewGuide closes.
+	/// New_HardModeClickStage is 0 so that MissionScript, closing it with plus steps 93, 95 and 96,
+	/// lands on the hard-mode steps that it opens next.
 	/// </summary>
 	public enum KNewbieTeach
 	{

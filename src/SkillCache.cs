@@ -1,7 +1,7 @@
 using CYRORIA;
 
 public class SkillCache {
-	public int[] skillTable = new int[40];
+	public int[] skillTable = new int[SKDefSkill.SKILL_COUNT];
 	public int[] skillExpert = new int[4];
 	public int slotNum;
 	public int freeNum;
