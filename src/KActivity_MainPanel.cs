@@ -210,11 +210,11 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 	{
 		// ActivityType has 11 members, matching the 11 default priorities.
 		int moduleCount = System.Enum.GetValues(typeof(ActivityType)).Length;
-		int[] priorityToModule = new int[moduleCount];
+		int[] modulePriority = new int[moduleCount];
 		
 		for(int i = 0 ; i < moduleCount ; ++ i)
 		{
-			priorityToModule[i] = sActivityDefaultPriority[i];
+			modulePriority[i] = sActivityDefaultPriority[i];
 		}
 
 		// A takeable reward adds 300 and a nonzero hint count adds 200. Gold_Charge with both
@@ -313,10 +313,10 @@ public class KActivity_MainPanel : MonoBehaviour,KSubPanelBase{
 			default:break;	
 			}
 				
-			priorityToModule[i] += tmpPriority;
+			modulePriority[i] += tmpPriority;
 		}
 
-		return priorityToModule;
+		return modulePriority;
 	}
 
 	public bool InitPanel(ActivityType id,JsonData jsonData)

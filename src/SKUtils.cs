@@ -20,14 +20,14 @@ public class SKUtils
     {
         string str = string.Empty;
         str += (num / scaleNum);
-        int temp = num % scaleNum;
-        if (temp != 0)
+        int remainder = num % scaleNum;
+        if (remainder != 0)
         {
             // Pads the remainder to the digit count of scaleNum-1 so (1205, 100) gives "12.05",
             // not "12.5".
-            string ss = temp.ToString().PadLeft((scaleNum - 1).ToString().Length, '0');
+            string ss = remainder.ToString().PadLeft((scaleNum - 1).ToString().Length, '0');
             int i = ss.Length - 1;
-            // Strips trailing zeros; temp is non-zero here, so at least one digit always survives.
+            // Strips trailing zeros; remainder is non-zero here, so at least one digit always survives.
             while (ss[i] == '0')
             {
                 ss = ss.Remove(i);
